@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using Microsoft.Win32;
-using ITalroRix;
 using TalroRix;
 
 namespace TalroRix.UI

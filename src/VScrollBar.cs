@@ -1,5 +1,4 @@
 using TalroRix;
-using TalroRix.Diagram;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

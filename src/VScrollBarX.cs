@@ -6,7 +6,6 @@ using System.Reflection;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.ComponentModel;
-using TalroRix.Diagram;
 using TalroRix;
 
 namespace TalroRix.UI
@@ -253,7 +252,7 @@ namespace TalroRix.UI
 			catch (Exception) {} // help doesn't work
 		}
 
-        public void Operate() { Diagram.Diagram.ShowTrialVersionInfoOnce(); Trigger(); }
+        public void Operate() { Diagram.ShowTrialVersionInfoOnce(); Trigger(); }
 
 		// Utility methods
 
@@ -436,7 +435,7 @@ namespace TalroRix.UI
 		protected void PropertySet(string propName) 
 		{ 
             // So blocks don't try to run when wire is terminating.
-            if (!Diagram.Diagram.ShouldTerminate())
+            if (!Diagram.ShouldTerminate())
             {
 			    if (m_bIsWired) 
 			    {
@@ -610,7 +609,7 @@ namespace TalroRix.UI
 			// properties on this or other blocks. When the diagram is terminating, the current run
 			// is cancelled.
 			Application.DoEvents();
-			if (Diagram.Diagram.ShouldTerminate())  
+			if (Diagram.ShouldTerminate())  
 				m_bCancelBlock = true;
 		}
 		/// <summary>
