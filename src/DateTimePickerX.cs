@@ -1145,6 +1145,15 @@ namespace TalroRix.UI
 	[System.Drawing.ToolboxBitmapAttribute(typeof(DateTimePicker))]
 	public class DateTimePicker : DateTimePickerX
 	{
+		///<summary>Constructor.</summary>
+		public DateTimePicker()
+		{
+			CheckLicense();
+			m_strHelpUrl = @"Controls\GUI\Date_Time_Picker_control.htm";
+			AddPin("InputValue", PinType.DataIn, PinGroup.None);
+			AddPin("Value", PinType.DataOut, 1);
+		}
+
 		protected override void OnValueChanged(EventArgs e)
 		{
 			base.OnValueChanged(e);
