@@ -324,7 +324,6 @@ namespace TalroRix.UI
             get { return this.m_InputText; }
             set
             {
-                // If value is null, the `value.ToString()` call below throws.
                 UICommon.ConvertObjectToString(value, out m_InputText);
                 // Parsing is skipped in the designer, and also when OnTextChanged has already
                 // parsed the text.
@@ -332,7 +331,7 @@ namespace TalroRix.UI
                 {
                     UpdateCurrentValue();
                 }
-                if (Text != value.ToString())
+                if (Text != m_InputText)
                 {
                     // The guard stops OnTextChanged from calling this setter again when the text
                     // is written back to the box.
