@@ -97,6 +97,7 @@ namespace TalroRix.Tests
 			List<string> log = Blocks.LogRuns(stopped);
 			try
 			{
+				Diagram.Init();
 				Diagram.Terminate();
 				Assert.False(((ITalroRix)restarted).GetDiagramInitiated());
 				Blocks.Set(stopped, input, value);
