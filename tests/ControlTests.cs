@@ -83,32 +83,29 @@ namespace TalroRix.Tests
 			Assert.Equal(box.Maximum, box.Value);
 		}
 
+		static void FollowsInputAndClicks(object button)
+		{
+			List<string> log = new List<string>();
+			Wired(button, log);
+
+			Blocks.Set(button, "InputValue", true);
+			Assert.True((bool)Blocks.Get(button, "Checked"));
+			Assert.NotEmpty(log);
+
+			Blocks.Set(button, "Checked", false);
+			Assert.False((bool)Blocks.Get(button, "InputValue"));
+		}
+
 		[Fact]
 		public void CheckBoxFollowsInputAndClicks()
 		{
-			List<string> log = new List<string>();
-			CheckBox box = Wired(new CheckBox(), log);
-
-			box.InputValue = true;
-			Assert.True(box.Checked);
-			Assert.NotEmpty(log);
-
-			box.Checked = false;
-			Assert.False(box.InputValue);
+			FollowsInputAndClicks(new CheckBox());
 		}
 
 		[Fact]
 		public void RadioButtonFollowsInputAndClicks()
 		{
-			List<string> log = new List<string>();
-			RadioButton button = Wired(new RadioButton(), log);
-
-			button.InputValue = true;
-			Assert.True(button.Checked);
-			Assert.NotEmpty(log);
-
-			button.Checked = false;
-			Assert.False(button.InputValue);
+			FollowsInputAndClicks(new RadioButton());
 		}
 
 		static void SelectsInputIndex(object list)
