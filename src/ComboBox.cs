@@ -148,8 +148,8 @@ namespace TalroRix.UI
 
 
 
-			// Skipped while OnCreateControl sets the index, so creating the control does not
-			// trigger the block.
+			// Skipped while OnCreateControl sets the index, or a failed index clears the selection,
+			// so neither triggers the block nor overwrites the stored index.
 			if (!bInOnCreate)
 
 			{
@@ -321,7 +321,11 @@ namespace TalroRix.UI
 
 					// default case is to select nothing
 
+					bInOnCreate = true;
+
 					SelectedIndex = -1;
+
+					bInOnCreate = false;
 
 					m_status = "Input Index out of range.";
 
@@ -383,7 +387,11 @@ namespace TalroRix.UI
 
 					// default case is to select nothing
 
+					bInOnCreate = true;
+
 					SelectedIndex = -1;
+
+					bInOnCreate = false;
 
 					m_status = "Input Index out of range.";
 

@@ -30,8 +30,8 @@ namespace TalroRix.UI
 		/// </summary>
 		private bool bSelectedIndexChangedEvent = false;
 		/// <summary>
-		/// Set during OnCreateControl so the index applied there is not fed back through
-		/// InputIndex.
+		/// Set during OnCreateControl, and while a failed index clears the selection, so the
+		/// index applied there is not fed back through InputIndex.
 		/// </summary>
 		private bool bInOnCreate = false;
 
@@ -148,7 +148,9 @@ namespace TalroRix.UI
 					SelectedIndex = m_InputIndex;
 					m_status = "No Errors";
 				} catch { // Error in setting index
+					bInOnCreate = true;
 					SelectedIndex = -1;
+					bInOnCreate = false;
 					m_status = "Input Index out of range.";
 					m_exceptionNotification.Exception = new ArgumentOutOfRangeException("InputIndex", m_status);
 				}
@@ -177,7 +179,9 @@ namespace TalroRix.UI
 					SelectedIndex = m_InputIndex;
 					m_status = "No Errors";
 				} catch { // Error in setting index
+					bInOnCreate = true;
 					SelectedIndex = -1;
+					bInOnCreate = false;
 					m_status = "Input Index out of range.";
 					m_exceptionNotification.Exception = new ArgumentOutOfRangeException("InputIndex", m_status);
 				}

@@ -121,10 +121,17 @@ namespace TalroRix.Tests
 			Assert.Contains("DataReady", log);
 			Assert.Null(error);
 
-			Blocks.Set(list, "InputIndex", 7);
+			log.Clear();
+			Blocks.Set(list, "InputIndex", 4);
 			Assert.Equal(-1, Blocks.Get(list, "SelectedIndex"));
+			Assert.Equal(4, Blocks.Get(list, "InputIndex"));
+			Assert.Empty(log);
 			Assert.Equal("Input Index out of range.", Blocks.Get(list, "Status"));
 			Assert.IsType<ArgumentOutOfRangeException>(error.Exception);
+
+			Blocks.Set(list, "InputItems", new string[] {"a", "b", "c", "d", "e"});
+			Assert.Equal("e", Blocks.Get(list, "SelectedItem"));
+			Assert.Equal("No Errors", Blocks.Get(list, "Status"));
 
 			Blocks.Set(list, "AllowThrowExceptions", true);
 			Assert.Throws<ArgumentOutOfRangeException>(() => Blocks.Set(list, "InputIndex", 9));
