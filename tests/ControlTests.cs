@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using TalroRix;
 using TalroRix.UI;
 using Xunit;
@@ -48,6 +49,10 @@ namespace TalroRix.Tests
 			Assert.Equal(42, box.Value);
 			Assert.Single(log);
 
+			box.Text = "8";
+			Assert.Equal(8, box.Value);
+			Assert.Equal(2, log.Count);
+
 			box.AllowHex = true;
 			box.InputText = "FF";
 			Assert.Equal(255, box.Value);
@@ -78,6 +83,9 @@ namespace TalroRix.Tests
 			box.InputValue = 5;
 			Assert.Equal(5m, box.Value);
 			Assert.NotEmpty(log);
+
+			box.UpButton();
+			Assert.Equal(6m, box.InputValue);
 
 			box.InputValue = 150;
 			Assert.Equal(box.Maximum, box.Value);
@@ -115,11 +123,17 @@ namespace TalroRix.Tests
 			ErrorOccurredEventArgs error = null;
 			Blocks.On(list, "ErrorOccurred", (ErrorOccurredEventHandler)((s, e) => error = e));
 			Blocks.Set(list, "InputItems", new string[] {"a", "b", "c"});
+			log.Clear();
 
 			Blocks.Set(list, "InputIndex", 2);
 			Assert.Equal("c", Blocks.Get(list, "SelectedItem"));
 			Assert.Contains("DataReady", log);
 			Assert.Null(error);
+
+			log.Clear();
+			Blocks.Set(list, "SelectedIndex", 1);
+			Assert.Equal(1, Blocks.Get(list, "InputIndex"));
+			Assert.Contains("DataReady", log);
 
 			log.Clear();
 			Blocks.Set(list, "InputIndex", 4);
@@ -163,9 +177,9 @@ namespace TalroRix.Tests
 			picker.InputValue = new DateTime(2040, 1, 1);
 			Assert.Equal(picker.MaxDate, picker.Value);
 
-			DateTimePicker unwired = new DateTimePicker();
-			unwired.Value = new DateTime(2021, 1, 1);
-			Assert.Equal(new DateTime(2021, 1, 1), unwired.InputValue);
+			log.Clear();
+			picker.Value = new DateTime(2021, 1, 1);
+			Assert.NotEmpty(log);
 		}
 
 		static void ClampsInputValue(object bar)
@@ -180,6 +194,18 @@ namespace TalroRix.Tests
 			Blocks.Set(bar, "InputValue", 150);
 			Assert.Equal(Blocks.Get(bar, "Maximum"), Blocks.Get(bar, "Value"));
 			Assert.Equal(150, Blocks.Get(bar, "InputValue"));
+
+			log.Clear();
+			MethodInfo onScroll = bar.GetType().GetMethod("OnScroll", BindingFlags.NonPublic | BindingFlags.Instance);
+			onScroll.Invoke(bar, new object[] {new System.Windows.Forms.ScrollEventArgs(System.Windows.Forms.ScrollEventType.SmallIncrement, 6)});
+			Assert.Equal(6, Blocks.Get(bar, "Value"));
+			Assert.Single(log);
+			onScroll.Invoke(bar, new object[] {new System.Windows.Forms.ScrollEventArgs(System.Windows.Forms.ScrollEventType.ThumbTrack, 7)});
+			Assert.Single(log);
+			Blocks.Set(bar, "OutputOnDrag", true);
+			onScroll.Invoke(bar, new object[] {new System.Windows.Forms.ScrollEventArgs(System.Windows.Forms.ScrollEventType.ThumbTrack, 7)});
+			Assert.Equal(7, Blocks.Get(bar, "Value"));
+			Assert.Equal(2, log.Count);
 		}
 
 		[Fact]
