@@ -678,15 +678,18 @@ namespace TalroRix.UI
 				TalroRix.ValidateGroupEventArgs e = new TalroRix.ValidateGroupEventArgs(nGroupNumber, bValid);
 				if (e != null)
 				{
-					// The flag is cleared only if the handler returns normally. If the handler
-					// throws, m_bBusyValidating stays true and later setPropertyValid calls are
-					// ignored.
+					// The flag is cleared in the finally block, so a handler that throws does not
+					// leave later setPropertyValid calls ignored.
 					m_bBusyValidating = true;	// a flag that lets you ignore validation when you
 												// initiate it within the ValidateGroup handler.
-
-					ValidateGroup(this, e);
-					
-					m_bBusyValidating = false;
+					try
+					{
+						ValidateGroup(this, e);
+					}
+					finally
+					{
+						m_bBusyValidating = false;
+					}
 				}
 			}
         }

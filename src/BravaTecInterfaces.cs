@@ -124,8 +124,14 @@ namespace TalroRix.UI
 					// While a group validate is being raised, setPropertyValid returns early, so
 					// validate callbacks from wired pins cannot recurse back into this block.
 					m_bBusyValidating = true;
-					ValidateGroup(this,validGroupArgs);
-					m_bBusyValidating = false;
+					try
+					{
+						ValidateGroup(this,validGroupArgs);
+					}
+					finally
+					{
+						m_bBusyValidating = false;
+					}
 				}
 				
 			}

@@ -861,12 +861,17 @@ namespace TalroRix.UI
 				{
 					// While the handler runs, SetPropertyValid calls coming back into this control
 					// are ignored, so a group notification cannot re-enter validation. The flag is
-					// not reset if the handler throws.
+					// reset even if the handler throws.
 					m_bBusyValidating = true;
 
-					ValidateGroup(this, e);
-
-					m_bBusyValidating = false;
+					try
+					{
+						ValidateGroup(this, e);
+					}
+					finally
+					{
+						m_bBusyValidating = false;
+					}
 				}
 			}
 		}

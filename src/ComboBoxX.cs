@@ -2030,17 +2030,27 @@ namespace TalroRix.UI
 
 				{
 
-					// Not reset in a finally: if a handler throws, the flag stays true and
-					// setPropertyValid ignores all later calls.
+					// Reset in a finally, so a handler that throws does not leave setPropertyValid
+					// ignoring all later calls.
 					m_bBusyValidating = true;
 
 
 
-					ValidateGroup(this, args);
+					try
 
+					{
 
+						ValidateGroup(this, args);
 
-					m_bBusyValidating = false;
+					}
+
+					finally
+
+					{
+
+						m_bBusyValidating = false;
+
+					}
 
 				}
 

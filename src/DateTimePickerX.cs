@@ -882,8 +882,14 @@ namespace TalroRix.UI
                     // This breaks the loop in which a downstream block would validate this block's
                     // inputs again in response to its own outputs.
                     m_bBusyValidating = true;
-                    ValidateGroup(this, vgea);
-                    m_bBusyValidating = false;
+                    try
+                    {
+                        ValidateGroup(this, vgea);
+                    }
+                    finally
+                    {
+                        m_bBusyValidating = false;
+                    }
                 }
             }
         }

@@ -1072,11 +1072,17 @@ namespace TalroRix.UI
 				ValidateGroupEventArgs ValidateGroupE = new ValidateGroupEventArgs(nGroupNumber, bValid);
 				if (ValidateGroupE != null)
 				{					
-					// If a handler throws, this flag stays true and later setPropertyValid calls
-					// are ignored.
+					// Cleared in the finally block, so a handler that throws does not leave later
+					// setPropertyValid calls ignored.
 					m_bBusyValidating = true;
-					m_ValidateGroup(this, ValidateGroupE);		// issue the change notification
-					m_bBusyValidating = false;
+					try
+					{
+						m_ValidateGroup(this, ValidateGroupE);		// issue the change notification
+					}
+					finally
+					{
+						m_bBusyValidating = false;
+					}
 				}
 			}
 		}

@@ -858,10 +858,13 @@ namespace TalroRix.UI
 			if (ValidateGroup != null) {
 				ValidateGroupEventArgs e = new ValidateGroupEventArgs(nGroupNumber, bValid);
 				// Guards setPropertyValid against handlers that feed validity straight back into
-				// this block; a throwing handler leaves the flag set.
+				// this block; the flag is cleared even when a handler throws.
 				m_bBusyValidating = true;
-				ValidateGroup (this, e);
-				m_bBusyValidating = false;
+				try {
+					ValidateGroup (this, e);
+				} finally {
+					m_bBusyValidating = false;
+				}
 			}
 		}
 

@@ -629,11 +629,14 @@ namespace TalroRix.UI {
       if(ValidateGroup != null) {
         ValidateGroupEventArgs args = new ValidateGroupEventArgs(nGroupNumber, bValid);
         if(args != null) {
-          // The flag is not reset in a finally block, so if a handler throws, it stays set and
-          // setPropertyValid ignores later calls.
+          // The flag is reset in a finally block, so a handler that throws does not leave
+          // setPropertyValid ignoring later calls.
           m_bBusyValidating = true;
-          ValidateGroup (this, args);
-          m_bBusyValidating = false;
+          try {
+            ValidateGroup (this, args);
+          } finally {
+            m_bBusyValidating = false;
+          }
         }
       }
     }

@@ -590,10 +590,16 @@ namespace TalroRix.UI {
                 {
                     // While ValidateGroup handlers run, incoming SetPropertyValid calls are
                     // ignored. This stops a group (in)validation from echoing back into this
-                    // control's own inputs. The flag is not reset if a handler throws.
+                    // control's own inputs. The flag is reset even if a handler throws.
                     m_bBusyValidating = true;
-                    ValidateGroup(this, args);
-                    m_bBusyValidating = false;
+                    try
+                    {
+                        ValidateGroup(this, args);
+                    }
+                    finally
+                    {
+                        m_bBusyValidating = false;
+                    }
                 }
             }
         }

@@ -937,11 +937,17 @@ namespace TalroRix.UI
 				ValidateGroupEventArgs e = new ValidateGroupEventArgs(nGroupNumber, bValid);
 				if (e != null)
 				{
-					// If a ValidateGroup handler throws, m_bBusyValidating stays true, and
-					// SetPropertyValid ignores every later call.
+					// m_bBusyValidating is cleared in the finally block, so a ValidateGroup handler
+					// that throws does not leave SetPropertyValid ignoring every later call.
 					m_bBusyValidating = true;
-					ValidateGroup(this, e);
-					m_bBusyValidating = false;
+					try
+					{
+						ValidateGroup(this, e);
+					}
+					finally
+					{
+						m_bBusyValidating = false;
+					}
 				}
 			}
 		}

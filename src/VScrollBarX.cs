@@ -790,8 +790,14 @@ namespace TalroRix.UI
                     // This flag covers only the duration of the handler call and is what
                     // setPropertyValid checks.
                     m_bBusyValidating = true;
-					ValidateGroup(this,e);
-                    m_bBusyValidating = false;
+                    try
+                    {
+                        ValidateGroup(this,e);
+                    }
+                    finally
+                    {
+                        m_bBusyValidating = false;
+                    }
 				}
 			}
 		}

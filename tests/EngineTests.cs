@@ -67,6 +67,12 @@ namespace TalroRix.Tests
 			Assert.Equal(PinType.DataIn, block.GetPinType(input));
 			Assert.Equal(name == "StatusBar" ? PinType.ControlOut : PinType.DataOut, block.GetPinType(output));
 			Assert.Equal(PinType.None, block.GetPinType("NoSuchPin"));
+
+			bool bThrow = true;
+			Blocks.On(control, "ValidateGroup", (ValidateGroupEventHandler)((s, e) => { if (bThrow) { bThrow = false; throw new InvalidOperationException(); } }));
+			Assert.Throws<InvalidOperationException>(() => block.SetPropertyValid(input, false));
+			block.SetPropertyValid(input, true);
+			Assert.True(block.GetPropertyValid(input));
 		}
 
 		[Theory]
