@@ -483,7 +483,7 @@ namespace TalroRix.UI
 				else // otherwise, if we are being operated manually, just execute the action
 				{
 					TalroRixPin pin = GetPin(propName);
-					if (pin.Type == PinType.ActionIn)
+					if (pin != null && pin.Type == PinType.ActionIn)
 					{
 						// mark the action pending
 						pin.ActionPending = true;

@@ -498,8 +498,8 @@ namespace TalroRix.UI
 		}
 
 		/// <summary>
-		/// The pin named propName is the one that receives the value. Unknown names are ignored
-		/// when wired. Nothing is done at all once the diagram is terminating.
+		/// The pin named propName is the one that receives the value. Unknown names are ignored.
+		/// Nothing is done at all once the diagram is terminating.
 		/// </summary>
 		protected void PropertySet(string propName)
 		{
@@ -545,7 +545,7 @@ namespace TalroRix.UI
 				
 				TalroRixPin pin = GetPin(propName);
 				// Lets execute the action as soon as its set
-				if (pin.Type == PinType.ActionIn)
+				if (pin != null && pin.Type == PinType.ActionIn)
 				{
 					// With no diagram to wait on, an action runs at once. Its pending flag is
 					// raised only for the duration of this call.

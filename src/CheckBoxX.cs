@@ -520,8 +520,8 @@ namespace TalroRix.UI
 					TalroRixPin pin;
 					pin = GetPin(propName);
 					// Unwired controls only react to action pins; GetPin returns null for an
-					// unknown name, which would throw here.
-					if(pin.Type == PinType.ActionInputPin)
+					// unknown name, which is ignored.
+					if(pin != null && pin.Type == PinType.ActionInputPin)
 					{
 						pin.ActionPending = true;
 

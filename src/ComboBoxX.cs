@@ -1235,7 +1235,7 @@ namespace TalroRix.UI
 
 
 
-					if (pin.Type == TalroRix.PinType.ActionIn)
+					if (pin != null && pin.Type == TalroRix.PinType.ActionIn)
 
 					{
 

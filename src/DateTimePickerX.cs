@@ -506,9 +506,9 @@ namespace TalroRix.UI
                     TalroRixPin sp = this.GetPin(propName);
 
                     // When the control is not wired, only action pins react to a property set.
-                    // GetPin returns null for a name that is not in the pin list, and that null is
-                    // dereferenced here.
-                    if (sp.Type == PinType.ActionIn)
+                    // GetPin returns null for a name that is not in the pin list, and that name is
+                    // ignored.
+                    if (sp != null && sp.Type == PinType.ActionIn)
                     {
 
                         sp.ActionPending = true;

@@ -593,9 +593,8 @@ namespace TalroRix.UI
 					// Received data on an un-wired action/command pin (IsDataPin)
 					// (This does not apply to data/read-only pins!)
 					TalroRixPin pin = GetPin(propName);
-					// GetPin returns null for an unknown name, so this path requires propName to
-					// be a registered pin.
-					if (pin.Type == PinType.Action)
+					// GetPin returns null for an unknown name, and such a name is ignored.
+					if (pin != null && pin.Type == PinType.Action)
 					{
 						// Generate the action
 						pin.ActionPending = true;

@@ -539,7 +539,7 @@ namespace TalroRix.UI
 				} else {
 					// If the Vis Prog is not in Design Mode we need to invoke the actions in any case
 					TalroRixPin pin = GetPin(propName);
-					if (pin.Type == PinType.InputAction) {
+					if (pin != null && pin.Type == PinType.InputAction) {
 						pin.ActionPending = true;
 						InvokeActionList();
 						pin.ActionPending = false;

@@ -394,9 +394,8 @@ namespace TalroRix.UI {
         else
         {
           TalroRixPin pin = GetPin(propName);
-          // On an unwired block, pin is not null-checked, so the name passed in must be a
-          // registered pin.
-          if (pin.Type == PinType.ActionInput)
+          // On an unwired block, a name that is not a registered pin is ignored.
+          if (pin != null && pin.Type == PinType.ActionInput)
           {
             pin.ActionPending = true;
             InvokeActionList();

@@ -344,9 +344,8 @@ namespace TalroRix.UI {
             }
             else {
                 TalroRixPin pin = GetPin(propName);
-                // GetPin can return null here for an unknown name, and the Type access then
-                // throws.
-                if(pin.Type==PinType.ActionIn) {
+                // GetPin can return null here for an unknown name, which is ignored.
+                if(pin!=null && pin.Type==PinType.ActionIn) {
                     pin.ActionPending = true;
                     InvokeActionList();
                     pin.ActionPending = false;

@@ -598,10 +598,9 @@ namespace TalroRix.UI
 				{
 					// Only do this if we are not wired...when not wired, there is no "invokeafterall" that will ever process the action list.
 					TalroRixPin pin = GetPin(propName);
-					// GetPin returns null for an unknown name, and this line then throws
-					// NullReferenceException. Callers of an unwired block must pass a registered
-					// pin name.
-					if (pin.Type == PinType.ActionInput)
+					// GetPin returns null for an unknown name, and such a name is ignored, as in
+					// the wired path.
+					if (pin != null && pin.Type == PinType.ActionInput)
 					{
 						// The flag stays up only for the length of InvokeActionList, so
 						// InvokePendingActions sees this single pin as pending.

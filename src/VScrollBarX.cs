@@ -469,7 +469,7 @@ namespace TalroRix.UI
 				    // On an unwired control an ActionIn set acts at once. The action runs with its
 				    // flag raised, and the flag is cleared afterwards.
 				    TalroRixPin spin = GetPin(propName);
-				    if (spin.Type == PinType.ActionIn) {
+				    if (spin != null && spin.Type == PinType.ActionIn) {
 					    spin.ActionPending = true;
 					    InvokeActionList();
 					    spin.ActionPending = false;

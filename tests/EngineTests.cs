@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using TalroRix;
 using Xunit;
 
@@ -90,6 +91,10 @@ namespace TalroRix.Tests
 			control.GetType().GetMethod("Operate").Invoke(control, null);
 			Assert.Contains("PostRunBlock", log);
 			Assert.Contains("ControlOut", log);
+
+			int nRuns = log.Count;
+			control.GetType().GetMethod("PropertySet", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] {"NoSuchPin"});
+			Assert.Equal(nRuns, log.Count);
 		}
 
 		[Theory]
