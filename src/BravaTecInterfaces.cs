@@ -1083,9 +1083,14 @@ namespace TalroRix.UI
 			// set key properties not to allow outside updated
 			if (this.Checked != value)
 			{
+				// OnCheckedChanged writes the new state back through this setter, and that
+				// write sends it on, so the block runs once.
 				this.Checked = value;
 			}
-			PropertySet("InputValue");
+			else
+			{
+				PropertySet("InputValue");
+			}
 		}
 	}
 

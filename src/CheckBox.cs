@@ -84,10 +84,12 @@ namespace TalroRix.UI
 			{
 				m_InputValue = value;
 				// Assigning Checked only when it differs stops OnCheckedChanged from re-entering
-				// this setter endlessly.
+				// this setter endlessly; that re-entry sends the new state on, so the block runs
+				// once.
 				if(base.Checked != value)
 					base.Checked = value;
-				PropertySet("InputValue");
+				else
+					PropertySet("InputValue");
 			}
 		}
          		

@@ -98,10 +98,11 @@ namespace TalroRix.Tests
 
 			Blocks.Set(button, "InputValue", true);
 			Assert.True((bool)Blocks.Get(button, "Checked"));
-			Assert.NotEmpty(log);
+			Assert.Single(log);
 
 			Blocks.Set(button, "Checked", false);
 			Assert.False((bool)Blocks.Get(button, "InputValue"));
+			Assert.Equal(2, log.Count);
 		}
 
 		[Fact]
