@@ -228,13 +228,17 @@ namespace TalroRix.UI
 						RegistryKey swireKey, compsKey;
 						try
 						{
-							swireKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net");
-							m_strHelpFile = swireKey.GetValue("Path").ToString() + "TalroRix.chm";
+							using (swireKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							{
+								m_strHelpFile = swireKey.GetValue("Path").ToString() + "TalroRix.chm";
+							}
 						}
 						catch
 						{
-							compsKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite");
-							m_strHelpFile = compsKey.GetValue("Path").ToString() + "Components.chm";
+							using (compsKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							{
+								m_strHelpFile = compsKey.GetValue("Path").ToString() + "Components.chm";
+							}
 						}
 					}
 					Form parentForm;

@@ -260,15 +260,19 @@ namespace TalroRix.UI
 						try
 						{
 							// first try .Net location
-							softwPath = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net");
-							m_strHelpFile  = softwPath.GetValue("Path").ToString() +"TalroRix.chm";
+							using (softwPath = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							{
+								m_strHelpFile  = softwPath.GetValue("Path").ToString() +"TalroRix.chm";
+							}
 						}
 						catch
 						{
 							Microsoft.Win32.RegistryKey c42;
 							// if .Net location fails, try Advanced componenets
-							c42 = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite");
-							m_strHelpFile  = c42.GetValue("Path").ToString() + "Components.chm";
+							using (c42 = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							{
+								m_strHelpFile  = c42.GetValue("Path").ToString() + "Components.chm";
+							}
 						}
 					}
 

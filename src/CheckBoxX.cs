@@ -230,14 +230,18 @@ namespace TalroRix.UI
 						// Let's assume it is setup to work with Visual Studio first.
 						try
 						{
-							reg = hklmRegistry.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix for Visual Studio.Net");
-							m_strHelpFile = reg.GetValue("Path").ToString() + "TalroRix.chm";  
+							using (reg = hklmRegistry.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
+							{
+								m_strHelpFile = reg.GetValue("Path").ToString() + "TalroRix.chm";  
+							}
 						}
 						catch
 						{
 							// That didn't work, so let's try VB6.
-							reg = hklmRegistry.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix Component Suite");
-							m_strHelpFile = reg.GetValue("Path").ToString() + "Components.chm";  
+							using (reg = hklmRegistry.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix Component Suite"))
+							{
+								m_strHelpFile = reg.GetValue("Path").ToString() + "Components.chm";  
+							}
 						}
 					}
 

@@ -609,15 +609,19 @@ namespace TalroRix.UI
 						{
 							Microsoft.Win32.RegistryKey key;
 							key = Microsoft.Win32.Registry.LocalMachine;
-							Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net");
-							m_strHelpFile = objKey.GetValue("Path").ToString() + "TalroRix.chm";
+							using (Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							{
+								m_strHelpFile = objKey.GetValue("Path").ToString() + "TalroRix.chm";
+							}
 						}
 						catch
 						{
 							Microsoft.Win32.RegistryKey key;
 							key = Microsoft.Win32.Registry.LocalMachine;
-							Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite");
-							m_strHelpFile = objKey.GetValue("Path").ToString() + "Components.chm";
+							using (Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							{
+								m_strHelpFile = objKey.GetValue("Path").ToString() + "Components.chm";
+							}
 						}
 					}
 					// A new, never shown Form serves as parent of the help window.

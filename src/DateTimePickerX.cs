@@ -225,13 +225,17 @@ namespace TalroRix.UI
 
                         try
                         {
-                            filePath = localMachine.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net");
-                            m_strHelpFile = filePath.GetValue("Path").ToString() + "TalroRix.chm";
+                            using (filePath = localMachine.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
+                            {
+                                m_strHelpFile = filePath.GetValue("Path").ToString() + "TalroRix.chm";
+                            }
                         }
                         catch
                         {
-                            filePath = localMachine.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite");
-                            m_strHelpFile = filePath.GetValue("Path").ToString() + "Components.chm";
+                            using (filePath = localMachine.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite"))
+                            {
+                                m_strHelpFile = filePath.GetValue("Path").ToString() + "Components.chm";
+                            }
                         }
                     }
 

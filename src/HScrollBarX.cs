@@ -277,15 +277,19 @@ namespace TalroRix.UI
 							// If the first key or its Path value is missing, the null dereference
 							// throws and the second key is tried; if that one fails as well, the
 							// outer catch swallows the error and no help is shown.
-							RegistryKey subkey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net");
-							// Path is concatenated directly, so the registry value must already
-							// end with a separator.
-							m_strHelpFile = subkey.GetValue("Path").ToString() + "TalroRix.chm";
+							using (RegistryKey subkey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							{
+								// Path is concatenated directly, so the registry value must already
+								// end with a separator.
+								m_strHelpFile = subkey.GetValue("Path").ToString() + "TalroRix.chm";
+							}
 						}
 						catch 
 						{
-							RegistryKey subkey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix Component Suite");
-							m_strHelpFile = subkey.GetValue("Path").ToString() + "Components.chm";
+							using (RegistryKey subkey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							{
+								m_strHelpFile = subkey.GetValue("Path").ToString() + "Components.chm";
+							}
 						}
 					}
 

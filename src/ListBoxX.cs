@@ -266,11 +266,13 @@ namespace TalroRix.UI
 						try	{
 							// If this key is absent, OpenSubKey returns null and the dereference
 							// throws, which selects the fallback below.
-							RegistryKey help = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net");
-							m_strHelpFile = help.GetValue("Path").ToString()+"TalroRix.chm";
+							using (RegistryKey help = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net")) {
+								m_strHelpFile = help.GetValue("Path").ToString()+"TalroRix.chm";
+							}
 						} catch {
-							RegistryKey help = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite");
-							m_strHelpFile = help.GetValue("Path").ToString()+"Components.chm";
+							using (RegistryKey help = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite")) {
+								m_strHelpFile = help.GetValue("Path").ToString()+"Components.chm";
+							}
 						}
 					}
 					// Help.ShowHelp needs a parent control; a throwaway form is supplied.

@@ -156,16 +156,20 @@ namespace TalroRix.UI {
                   RegistryKey sk2;
                   try
                   {
-                      sk1 = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net");
-                      // If the first key is missing, sk1 is null and this throws, so the catch
-                      // falls back to the second key. If both keys fail, the outer catch ignores
-                      // the error and no help is shown.
-                      m_strHelpFile = sk1.GetValue("Path").ToString() + "TalroRix.chm";
+                      using (sk1 = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
+                      {
+                          // If the first key is missing, sk1 is null and this throws, so the catch
+                          // falls back to the second key. If both keys fail, the outer catch ignores
+                          // the error and no help is shown.
+                          m_strHelpFile = sk1.GetValue("Path").ToString() + "TalroRix.chm";
+                      }
                   }
                   catch
                   {
-                      sk2 = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite");
-                      m_strHelpFile = sk2.GetValue("Path").ToString() + "Components.chm";
+                      using (sk2 = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite"))
+                      {
+                          m_strHelpFile = sk2.GetValue("Path").ToString() + "Components.chm";
+                      }
                   }
               }
               // Attempts to open a help file in an external window

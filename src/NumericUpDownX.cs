@@ -144,12 +144,14 @@ namespace TalroRix.UI {
 
                         try {
                             // try the .Net version key first
-                            RegistryKey dotNetRegistryKey = key.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net");
-                            m_strHelpFile = dotNetRegistryKey.GetValue("Path").ToString() + "TalroRix.chm";
+                            using (RegistryKey dotNetRegistryKey = key.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net")) {
+                                m_strHelpFile = dotNetRegistryKey.GetValue("Path").ToString() + "TalroRix.chm";
+                            }
                         } catch {
                             // try the component suite version
-                            RegistryKey csRegistryKey = key.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite");
-                            m_strHelpFile = csRegistryKey.GetValue("Path").ToString() + "Components.chm";
+                            using (RegistryKey csRegistryKey = key.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite")) {
+                                m_strHelpFile = csRegistryKey.GetValue("Path").ToString() + "Components.chm";
+                            }
                         }
                     }
                     // The help window gets a new hidden Form as its owner, because no parent form

@@ -279,13 +279,17 @@ namespace TalroRix.UI
 						RegistryKey localMachine = Registry.LocalMachine;
 						try
 						{
-							RegistryKey talrorixKey  = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net");
-							m_strHelpFile = talrorixKey.GetValue("Path").ToString() + "TalroRix.chm";
+							using (RegistryKey talrorixKey  = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							{
+								m_strHelpFile = talrorixKey.GetValue("Path").ToString() + "TalroRix.chm";
+							}
 						}
 						catch
 						{
-							RegistryKey talrorixKey  = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite");
-							m_strHelpFile = talrorixKey.GetValue("Path").ToString() + "Components.chm";
+							using (RegistryKey talrorixKey  = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							{
+								m_strHelpFile = talrorixKey.GetValue("Path").ToString() + "Components.chm";
+							}
 						}
 					}
 

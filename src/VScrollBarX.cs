@@ -226,19 +226,23 @@ namespace TalroRix.UI
 							// The product's install path comes from this key. If the key is
 							// missing, the cast or the ToString call throws, and the suite key
 							// below is tried instead.
-							subtype    = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net" );
-							// Path is joined without a separator, so the registry value must end
-							// in a backslash. The result is cached in m_strHelpFile, so the
-							// registry is read only on the first request.
-							m_strHelpFile = (string) (subtype.GetValue( "Path" ).ToString() + "TalroRix.chm");
+							using (subtype = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net" ))
+							{
+								// Path is joined without a separator, so the registry value must end
+								// in a backslash. The result is cached in m_strHelpFile, so the
+								// registry is read only on the first request.
+								m_strHelpFile = (string) (subtype.GetValue( "Path" ).ToString() + "TalroRix.chm");
+							}
 
 						}
 						catch
 						{
 							// If this fallback also fails, the exception reaches the outer catch
 							// and no help is shown.
-							subtype    = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix Component Suite" );
-							m_strHelpFile = (string) (subtype.GetValue( "Path" ).ToString() + "Components.chm");
+							using (subtype = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix Component Suite" ))
+							{
+								m_strHelpFile = (string) (subtype.GetValue( "Path" ).ToString() + "Components.chm");
+							}
 
 						}
 
