@@ -365,7 +365,16 @@ namespace TalroRix.UI
         public Color BadInputBackColor
         {
             get { return m_BadInputBackColor; }
-            set { m_BadInputBackColor = value; }
+            set
+            {
+                // A warning colour on show is replaced too, so it is never saved as the colour
+                // to restore.
+                if (m_bIsValid == false && BackColor == m_BadInputBackColor)
+                {
+                    BackColor = value;
+                }
+                m_BadInputBackColor = value;
+            }
         }
 
         [Browsable(true)]
