@@ -26,9 +26,9 @@ namespace TalroRix.UI
 
 			m_strHelpUrl = @"Controls\GUI\Check_box_control.htm";
 
-			AddPin("InputValue", PinType.DataInitPin, PinGroup.None);
+			AddPin("InputValue", PinType.DataIn, PinGroup.None);
 			// Checked output is in group 1, which GenerateDataEvents validates through DataReady.
-			AddPin("Checked", PinType.DataOutPin, 1);
+			AddPin("Checked", PinType.DataOut, 1);
 		}
 
 		#endregion

@@ -270,7 +270,7 @@ namespace TalroRix.UI
 			RaiseValidateGroup(PinGroup.All, false);
 			foreach(TalroRixPin item in m_pinList.Values)
 			{				
-				if(item.Type == PinType.DataOutPin || 
+				if(item.Type == PinType.DataOut || 
 					item.Type == PinType.ControlOut) 
 				{
 					item.Valid = false;
@@ -283,7 +283,7 @@ namespace TalroRix.UI
 			RaiseValidateGroup(PinGroup.All, true);
 			foreach(TalroRixPin item in m_pinList.Values)
 			{				
-				if(item.Type == PinType.DataOutPin || 
+				if(item.Type == PinType.DataOut || 
 					item.Type == PinType.ControlOut) 
 				{
 					item.Valid = true;
@@ -504,16 +504,16 @@ namespace TalroRix.UI
 							case PinType.ControlIn:
 								DataReceivedOnCI(pin);
 								break;
-							case PinType.DataInitPin:				
+							case PinType.DataIn:				
 								DataReceivedOnDI(pin);
 								break;
-							case PinType.Setup:
+							case PinType.SettingsIn:
 								DataReceivedOnSI(pin);
 								break;	
-							case PinType.ActionInputPin:								
+							case PinType.ActionIn:								
 								DataReceivedOnAI(pin);
 								break;
-							case PinType.ToggleInput:
+							case PinType.ResponseIn:
 								DataReceivedOnRI(pin);
 								break;
 						}
@@ -525,7 +525,7 @@ namespace TalroRix.UI
 					pin = GetPin(propName);
 					// Unwired controls only react to action pins; GetPin returns null for an
 					// unknown name, which is ignored.
-					if(pin != null && pin.Type == PinType.ActionInputPin)
+					if(pin != null && pin.Type == PinType.ActionIn)
 					{
 						pin.ActionPending = true;
 
@@ -565,7 +565,7 @@ namespace TalroRix.UI
 							}
 
 							break;
-						case PinType.DataInitPin:				
+						case PinType.DataIn:				
 							if(valid == true)
 							{
 								ValidateDI(pin);
@@ -576,7 +576,7 @@ namespace TalroRix.UI
 							}
 
 							break;
-						case PinType.Setup:
+						case PinType.SettingsIn:
 							if(valid == true)
 							{
 								ValidateSI(pin);
@@ -587,7 +587,7 @@ namespace TalroRix.UI
 							}
 
 							break;		
-						case PinType.ActionInputPin:
+						case PinType.ActionIn:
 							if(valid == true)
 							{
 								ValidateAI(pin);
@@ -598,7 +598,7 @@ namespace TalroRix.UI
 							}
 
 							break;
-						case PinType.ToggleInput:
+						case PinType.ResponseIn:
 							if(valid == true)
 							{
 								ValidateRI(pin);
@@ -653,7 +653,7 @@ namespace TalroRix.UI
 			// Clear all the action pins
 			foreach(TalroRixPin pin in m_pinList.Values)
 			{
-				if(pin.Type == PinType.ActionInputPin)
+				if(pin.Type == PinType.ActionIn)
 				{
 					pin.ActionPending = false;					
 				}
@@ -832,7 +832,7 @@ namespace TalroRix.UI
 			foreach(TalroRixPin item in m_pinList.Values)
 			{				
 				// Validate the specific pin.
-				if(item.Type == PinType.DataOutPin && item.Valid == false) 
+				if(item.Type == PinType.DataOut && item.Valid == false) 
 				{
 					item.Valid = true;
 
@@ -1057,8 +1057,8 @@ namespace TalroRix.UI
 				return item.Type;
 			}
 			
-			// Unknown names map to PinType.Error instead of throwing.
-			return PinType.Error;
+			// Unknown names map to PinType.None instead of throwing.
+			return PinType.None;
 		}
 		#endregion
 
@@ -1074,7 +1074,7 @@ namespace TalroRix.UI
 			// OutputMissing
 			foreach(TalroRixPin item in m_pinList.Values)
 			{				
-				if(item.Type == PinType.DataOutPin && item.Valid == false) 
+				if(item.Type == PinType.DataOut && item.Valid == false) 
 				{
 					bResistsOutputReady = true;
 					

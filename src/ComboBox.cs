@@ -72,7 +72,7 @@ namespace TalroRix.UI
 
 
 
-			AddPin("InputItems", PinType.StateIn, PinGroup.None);
+			AddPin("InputItems", PinType.SettingsIn, PinGroup.None);
 
 
 

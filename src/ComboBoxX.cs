@@ -1173,7 +1173,7 @@ namespace TalroRix.UI
 
 
 
-							case PinType.StateIn:
+							case PinType.SettingsIn:
 
 
 
@@ -1341,7 +1341,7 @@ namespace TalroRix.UI
 
 
 
-						case PinType.StateIn:
+						case PinType.SettingsIn:
 
 
 
@@ -2430,8 +2430,8 @@ namespace TalroRix.UI
 
 
 
-			// Unknown names give PinType.Invalid instead of null.
-			return PinType.Invalid;
+			// Unknown names give PinType.None instead of null.
+			return PinType.None;
 
 		}
 

@@ -492,7 +492,7 @@ namespace TalroRix.UI
                             case PinType.DataIn:
                                 DataReceivedOnDI(sp);
                                 break;
-                            case PinType.StateIn:
+                            case PinType.SettingsIn:
                                 DataReceivedOnSI(sp);
                                 break;
                             case PinType.ActionIn:
@@ -565,7 +565,7 @@ namespace TalroRix.UI
                                 InvalidateDI(sp);
                             }
                             break;
-                        case PinType.StateIn:
+                        case PinType.SettingsIn:
                             if (valid)
                             {
                                 ValidateSI(sp);

@@ -29,10 +29,10 @@ namespace TalroRix.UI
 			m_strHelpUrl = "Controls\\GUI\\Horizontal_scrollbar_control.htm";
 			// InputValue must be registered here because its setter calls
 			// PropertySet("InputValue").
-			AddPin("InputValue",PinType.PropertyIn,PinGroup.None);
+			AddPin("InputValue",PinType.DataIn,PinGroup.None);
 			// Group 1 ties the Value pin to DataReady, which GenerateDataEvents raises for group
 			// 1.
-			AddPin("Value",PinType.Events,1);
+			AddPin("Value",PinType.DataOut,1);
 		}
 		
 		/// <summary>

@@ -338,7 +338,7 @@ namespace TalroRix.UI
 			{
 				// Only output-side pins (Events and ControlOut) are cleared here; input pins keep
 				// their validity.
-				if ((pin.Type == PinType.Events) || (pin.Type == PinType.ControlOut))
+				if ((pin.Type == PinType.DataOut) || (pin.Type == PinType.ControlOut))
 				{
 					// Downstream blocks see these pins as invalid until ValidateAllOutputPins,
 					// ValidateRemainingOutputs or RaiseEvent marks them valid again.
@@ -361,7 +361,7 @@ namespace TalroRix.UI
 			// Validate Events
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if ((pin.Type == PinType.Events) || (pin.Type == PinType.ControlOut))
+				if ((pin.Type == PinType.DataOut) || (pin.Type == PinType.ControlOut))
 				{
 					pin.Valid = true;
 				}
@@ -576,16 +576,16 @@ namespace TalroRix.UI
 							case PinType.ControlIn:
 								DataReceivedOnCI(pin);
 								break;
-							case PinType.PropertyIn:
+							case PinType.DataIn:
 								DataReceivedOnDI(pin);
 								break;
-							case PinType.Parameter:
+							case PinType.SettingsIn:
 								DataReceivedOnSI(pin);
 								break;
-							case PinType.Action:
+							case PinType.ActionIn:
 								DataReceivedOnAI(pin);
 								break;
-							case PinType.ReadWrite:
+							case PinType.ResponseIn:
 								DataReceivedOnRI(pin);
 								break;
 						}
@@ -598,7 +598,7 @@ namespace TalroRix.UI
 					// (This does not apply to data/read-only pins!)
 					TalroRixPin pin = GetPin(propName);
 					// GetPin returns null for an unknown name, and such a name is ignored.
-					if (pin != null && pin.Type == PinType.Action)
+					if (pin != null && pin.Type == PinType.ActionIn)
 					{
 						// Generate the action
 						pin.ActionPending = true;
@@ -632,7 +632,7 @@ namespace TalroRix.UI
 								InvalidateCI(pin);
 							}
 							break;
-						case PinType.PropertyIn:
+						case PinType.DataIn:
 							if (valid)
 							{
 								ValidateDI(pin);	// never used
@@ -642,7 +642,7 @@ namespace TalroRix.UI
 								InvalidateDI(pin);	// set via property, or one of the layered control's properties
 							}
 							break;
-						case PinType.Parameter:
+						case PinType.SettingsIn:
 							if (valid)
 							{
 								ValidateSI(pin);
@@ -652,7 +652,7 @@ namespace TalroRix.UI
 								InvalidateSI(pin);
 							}
 							break;
-						case PinType.Action:
+						case PinType.ActionIn:
 							if (valid)
 							{
 								ValidateAI(pin);
@@ -662,7 +662,7 @@ namespace TalroRix.UI
 								InvalidateAI(pin);
 							}
 							break;
-						case PinType.ReadWrite:
+						case PinType.ResponseIn:
 							if (valid)
 							{
 								ValidateRI(pin);
@@ -713,7 +713,7 @@ namespace TalroRix.UI
 			// All of the outstanding actions must complete before any new actions can be done
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if (pin.Type == PinType.Action)
+				if (pin.Type == PinType.ActionIn)
 				{
 					pin.ActionPending = false;
 				}
@@ -860,7 +860,7 @@ namespace TalroRix.UI
 
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if ((pin.Type == PinType.Events) && (!pin.Valid))
+				if ((pin.Type == PinType.DataOut) && (!pin.Valid))
 				{
 					pin.Valid = true;
 
@@ -1217,7 +1217,7 @@ namespace TalroRix.UI
 			{
 				return pin.Type;
 			}
-			return PinType.Undefined;
+			return PinType.None;
 		}
 
 		/// <summary>
@@ -1232,7 +1232,7 @@ namespace TalroRix.UI
 			// Make sure all output pins have been validated:
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if ((pin.Type == PinType.Events) && (!pin.Valid))
+				if ((pin.Type == PinType.DataOut) && (!pin.Valid))
 				{
 					bFail = true;
 					outputNames.Add(pin.Name);

@@ -39,10 +39,10 @@ namespace TalroRix.UI
 		{
 			CheckLicense();
 			m_strHelpUrl = @"Controls\GUI\List_box_control.htm";
-			AddPin("InputItems",	PinType.InputEvent,	PinGroup.None);
-			AddPin("InputIndex",	PinType.InputSignal,	PinGroup.None);
-			AddPin("SelectedItem", PinType.OutputTrigger, 1);
-			AddPin("SelectedIndex", PinType.OutputTrigger, 1);
+			AddPin("InputItems",	PinType.SettingsIn,	PinGroup.None);
+			AddPin("InputIndex",	PinType.DataIn,	PinGroup.None);
+			AddPin("SelectedItem", PinType.DataOut, 1);
+			AddPin("SelectedIndex", PinType.DataOut, 1);
 		}
 
 		//--------------------------------------------

@@ -101,8 +101,8 @@ namespace TalroRix.UI
 			m_pinList = new Hashtable();
 			// Base pins are added here, so derived constructors must not reuse the ControlIn or
 			// ControlOut names or AddPin returns null.
-			m_ciPin = AddPin (PinNames.ControlIn, PinType.InputTrigger, PinGroup.None);
-			m_coPin = AddPin (PinNames.ControlOut, PinType.OutputSignal, PinGroup.ControlOut);
+			m_ciPin = AddPin (PinNames.ControlIn, PinType.ControlIn, PinGroup.None);
+			m_coPin = AddPin (PinNames.ControlOut, PinType.ControlOut, PinGroup.ControlOut);
 		}
 
 		protected void CheckLicense()
@@ -310,7 +310,7 @@ namespace TalroRix.UI
 			// previous pin states.
 			RaiseValidateGroup(PinGroup.All, false);
 			foreach (TalroRixPin pin in m_pinList.Values) {	
-				if (pin.Type == PinType.OutputTrigger || pin.Type == PinType.OutputSignal) {
+				if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut) {
 					pin.Valid = false;
 				}
 			}
@@ -325,7 +325,7 @@ namespace TalroRix.UI
 		{
 			RaiseValidateGroup(PinGroup.All, true);
 			foreach (TalroRixPin pin in m_pinList.Values) {	
-				if (pin.Type == PinType.OutputTrigger || pin.Type == PinType.OutputSignal) {
+				if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut) {
 					pin.Valid = true;
 				}
 			}
@@ -515,25 +515,25 @@ namespace TalroRix.UI
 					TalroRixPin pin = GetPin(propName);
 					if (pin != null) { 
 						switch (pin.Type) {
-							case PinType.OutputSignal:
-							case PinType.OutputTrigger:
+							case PinType.ControlOut:
+							case PinType.DataOut:
 							case PinType.OutputResource:
 								// Output pins fire through events, so setting their properties
 								// drives nothing here.
 								break;
-							case PinType.InputTrigger:
+							case PinType.ControlIn:
 								DataReceivedOnCI(pin);
 								break;
-							case PinType.InputSignal:
+							case PinType.DataIn:
 								DataReceivedOnDI(pin);
 								break;
-							case PinType.InputEvent:
+							case PinType.SettingsIn:
 								DataReceivedOnSI(pin);
 								break;
-							case PinType.InputAction:
+							case PinType.ActionIn:
 								DataReceivedOnAI(pin);
 								break;
-							case PinType.InputResource:
+							case PinType.ResponseIn:
 								DataReceivedOnRI(pin);
 								break;
 						}
@@ -541,7 +541,7 @@ namespace TalroRix.UI
 				} else {
 					// If the Vis Prog is not in Design Mode we need to invoke the actions in any case
 					TalroRixPin pin = GetPin(propName);
-					if (pin != null && pin.Type == PinType.InputAction) {
+					if (pin != null && pin.Type == PinType.ActionIn) {
 						pin.ActionPending = true;
 						InvokeActionList();
 						pin.ActionPending = false;
@@ -562,38 +562,38 @@ namespace TalroRix.UI
 				TalroRixPin pin = GetPin(propName);
 				if (pin != null)	{	
 					switch (pin.Type) {
-						case PinType.OutputSignal:
-						case PinType.OutputTrigger:
+						case PinType.ControlOut:
+						case PinType.DataOut:
 							break;
-						case PinType.InputTrigger:
+						case PinType.ControlIn:
 							if (valid) {
 								ValidateCI (pin);
 							} else {
 								InvalidateCI (pin);
 							}
 							break;
-						case PinType.InputSignal:
+						case PinType.DataIn:
 							if (valid) {
 								ValidateDI (pin);
 							} else {
 								InvalidateDI (pin);
 							}
 							break;
-						case PinType.InputEvent:
+						case PinType.SettingsIn:
 							if (valid) {
 								ValidateSI (pin);
 							} else {
 								InvalidateSI (pin);
 							}
 							break;
-						case PinType.InputAction:
+						case PinType.ActionIn:
 							if (valid) {
 								ValidateAI (pin);
 							} else {
 								InvalidateAI (pin);
 							}
 							break;
-						case PinType.InputResource:
+						case PinType.ResponseIn:
 							if (valid) {
 								ValidateRI (pin);
 							} else {
@@ -640,7 +640,7 @@ namespace TalroRix.UI
 			InvokePendingActions();
 			//	Then, clear the flag
 			foreach (TalroRixPin pin in m_pinList.Values) {
-				if (pin.Type == PinType.InputAction) {
+				if (pin.Type == PinType.ActionIn) {
 					// Flags are cleared after InvokePendingActions whether or not the override
 					// consumed them.
 					pin.ActionPending = false;
@@ -759,7 +759,7 @@ namespace TalroRix.UI
 		{
 			ArrayList temp = new ArrayList();
 			foreach (TalroRixPin pin in m_pinList.Values) {	
-				if (pin.Type == PinType.OutputTrigger && !pin.Valid) {
+				if (pin.Type == PinType.DataOut && !pin.Valid) {
 					pin.Valid = true;
 					// Groups are collected once each so ValidateGroup fires once per group, not
 					// once per pin.
@@ -996,7 +996,7 @@ namespace TalroRix.UI
 			bool bInvalidFound = false;
 			ArrayList invalidPins = new ArrayList();
 			foreach (TalroRixPin pin in m_pinList.Values) {
-				if (pin.Type == PinType.OutputTrigger && !pin.Valid) {
+				if (pin.Type == PinType.DataOut && !pin.Valid) {
 					bInvalidFound = true;
 					invalidPins.Add(pin.Name);
 				}

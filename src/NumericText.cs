@@ -62,12 +62,12 @@ namespace TalroRix.UI
             m_strHelpUrl = @"Controls\GUI\NUmeric_text_control.htm";
 
             // Create input pins required. 
-            AddPin("InputText", PinType.Input, PinGroup.None);
+            AddPin("InputText", PinType.DataIn, PinGroup.None);
 
             // Create output pins required. Outputs normally belong 
             // in output groups. Events raised are always tied to a
             // group. There is only one group required for this block.
-            AddPin("Value", PinType.Output, 1);
+            AddPin("Value", PinType.DataOut, 1);
 
             // Setting Text here calls OnTextChanged, which parses "0" and sets m_bIsValid. That
             // makes the assignment after this line override the result.

@@ -67,10 +67,10 @@ namespace TalroRix.UI {
       // Add Input pins
       m_pinList = new TalroRixPins();
       // AddPin returns null for a duplicate name, so these fields stay null if a name is reused.
-      m_ciPin = AddPin (PinNames.ControlIn, PinType.Control, PinGroup.None);
+      m_ciPin = AddPin (PinNames.ControlIn, PinType.ControlIn, PinGroup.None);
 
       // Add Output pins
-      m_coPin = AddPin (PinNames.ControlOut, PinType.OutputControl, PinGroup.ControlOut);
+      m_coPin = AddPin (PinNames.ControlOut, PinType.ControlOut, PinGroup.ControlOut);
     }    
 
     protected void CheckLicense(){
@@ -204,7 +204,7 @@ namespace TalroRix.UI {
       foreach (TalroRixPin pin in m_pinList.Values)
       {
         // Only output-type pins are invalidated. Input pins keep their state.
-        if (pin.Type == PinType.Output || pin.Type == PinType.OutputControl)
+        if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut)
         {
           pin.Valid = false;
         }
@@ -219,7 +219,7 @@ namespace TalroRix.UI {
       // Now, validate all output pins
       foreach (TalroRixPin pin in m_pinList.Values)
       {
-        if (pin.Type == PinType.Output || pin.Type == PinType.OutputControl)
+        if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut)
         {
           pin.Valid = true;
         }
@@ -373,21 +373,21 @@ namespace TalroRix.UI {
           if (pin != null) 
           {
             switch(pin.Type) {
-            case PinType.OutputControl:
+            case PinType.ControlOut:
               break;
-            case PinType.Control:
+            case PinType.ControlIn:
               DataReceivedOnCI(pin);
               break;
-            case PinType.Input:
+            case PinType.DataIn:
               DataReceivedOnDI(pin);
               break;
-            case PinType.ScalarInput:
+            case PinType.SettingsIn:
               DataReceivedOnSI(pin);
               break;
-            case PinType.ActionInput:
+            case PinType.ActionIn:
               DataReceivedOnAI(pin);
               break;
-            case PinType.ReferenceInput:
+            case PinType.ResponseIn:
               DataReceivedOnRI(pin);
               break;
             default:
@@ -399,7 +399,7 @@ namespace TalroRix.UI {
         {
           TalroRixPin pin = GetPin(propName);
           // On an unwired block, a name that is not a registered pin is ignored.
-          if (pin != null && pin.Type == PinType.ActionInput)
+          if (pin != null && pin.Type == PinType.ActionIn)
           {
             pin.ActionPending = true;
             InvokeActionList();
@@ -417,33 +417,33 @@ namespace TalroRix.UI {
         if (pin != null) 
         {
           switch(pin.Type) {
-          case PinType.OutputControl: // Not allowed
+          case PinType.ControlOut: // Not allowed
             break;
-          case PinType.Control:
+          case PinType.ControlIn:
             if (valid)
               ValidateCI(pin);
             else
               InvalidateCI(pin);
             break;
-          case PinType.Input:
+          case PinType.DataIn:
             if (valid)
               ValidateDI(pin);
             else
               InvalidateDI(pin);
             break;
-          case PinType.ScalarInput:
+          case PinType.SettingsIn:
             if (valid)
               ValidateSI(pin);
             else
               InvalidateSI(pin);
             break;
-          case PinType.ActionInput:
+          case PinType.ActionIn:
             if (valid)
               ValidateAI (pin);
             else
               InvalidateAI (pin);
             break;
-          case PinType.ReferenceInput:
+          case PinType.ResponseIn:
             if (valid)
               ValidateRI (pin);
             else
@@ -490,7 +490,7 @@ namespace TalroRix.UI {
       InvokePendingActions();
       foreach (TalroRixPin pin in m_pinList.Values)
       {
-        if (pin.Type == PinType.ActionInput)
+        if (pin.Type == PinType.ActionIn)
         {
           pin.ActionPending = false;
         }
@@ -683,7 +683,7 @@ namespace TalroRix.UI {
       foreach (TalroRixPin pin in m_pinList.Values)
       {
         // if we have any outputs pins invalidated we need to validate them
-        if (pin.Type == PinType.Output && ! pin.Valid)
+        if (pin.Type == PinType.DataOut && ! pin.Valid)
         {  
           // this would have been done by the output event but for the user 
           // not actually assigning a value to that particular output
@@ -838,7 +838,7 @@ namespace TalroRix.UI {
       }
       else 
       {
-        return PinType.Invalid;
+        return PinType.None;
       }
     }
 
@@ -854,7 +854,7 @@ namespace TalroRix.UI {
 
       foreach (TalroRixPin pin in m_pinList.Values)
       {
-        if (pin.Type == PinType.Output && pin.Valid == false)
+        if (pin.Type == PinType.DataOut && pin.Valid == false)
         {
           bErrorsFound = true;
           invalidPoints.Add(pin.Name);

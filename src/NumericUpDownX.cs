@@ -333,13 +333,13 @@ namespace TalroRix.UI {
                     case PinType.ControlIn:
                         DataReceivedOnCI(pin);
                         break;
-                    case PinType.SignalIn:
+                    case PinType.SettingsIn:
                         DataReceivedOnSI(pin);
                         break;
                     case PinType.ActionIn:
                         DataReceivedOnAI(pin);
                         break;
-                    case PinType.ResetIn:
+                    case PinType.ResponseIn:
                         DataReceivedOnRI(pin);
                         break;
                 }	
@@ -375,7 +375,7 @@ namespace TalroRix.UI {
                         else
                             InvalidateDI(pin);
                         break;
-                    case PinType.SignalIn:
+                    case PinType.SettingsIn:
                         if(valid)
                             ValidateSI(pin);
                         else
@@ -387,7 +387,7 @@ namespace TalroRix.UI {
                         else
                             InvalidateAI(pin);
                         break;
-                    case PinType.ResetIn:
+                    case PinType.ResponseIn:
                         if(valid)
                             ValidateRI(pin);
                         else

@@ -929,7 +929,7 @@ namespace TalroRix.UI
 			}
 			else
 			{
-				return PinType.Unconfigured;
+				return PinType.None;
 			}
 		}
 		//====================================================================

@@ -266,7 +266,7 @@ namespace TalroRix.UI
             // now set them all to invalid
             foreach (TalroRixPin pin in m_pinList.Values)
             {
-				if (pin.Type == PinType.Output || pin.Type == PinType.ControlOut)
+				if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut)
 					pin.Valid = false;
 			}
 		}
@@ -281,7 +281,7 @@ namespace TalroRix.UI
 			// now set them all to valid
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if (pin.Type == PinType.Output || pin.Type == PinType.ControlOut)
+				if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut)
 					pin.Valid = true;
 			}
 		}
@@ -463,7 +463,7 @@ namespace TalroRix.UI
 					{
 						switch (pin.Type)
 						{
-							case PinType.Output:
+							case PinType.DataOut:
 							case PinType.ControlOut:
 								break;
 							case PinType.ControlIn:
@@ -472,13 +472,13 @@ namespace TalroRix.UI
 							case PinType.DataIn:
 								DataReceivedOnDI(pin);
 								break;
-							case PinType.StaticIn:
+							case PinType.SettingsIn:
 								DataReceivedOnSI(pin);
 								break;
 							case PinType.ActionIn:
 								DataReceivedOnAI(pin);
 								break;
-							case PinType.ReferenceIn:
+							case PinType.ResponseIn:
 								DataReceivedOnRI(pin);
 								break;
 						}
@@ -512,13 +512,13 @@ namespace TalroRix.UI
 				{
 					switch (pin.Type)
 					{
-						case PinType.Output:
+						case PinType.DataOut:
 						case PinType.ControlOut: break;
 						case PinType.ControlIn:  if (valid) ValidateCI(pin);  else InvalidateCI(pin);  break;
 						case PinType.DataIn:     if (valid) ValidateDI(pin);  else InvalidateDI(pin);  break;
-						case PinType.StaticIn:   if (valid) ValidateSI(pin);  else InvalidateSI(pin);  break;
+						case PinType.SettingsIn:   if (valid) ValidateSI(pin);  else InvalidateSI(pin);  break;
 						case PinType.ActionIn:   if (valid) ValidateAI(pin);  else InvalidateAI(pin);  break;
-						case PinType.ReferenceIn:if (valid) ValidateRI(pin);  else InvalidateRI(pin);  break;
+						case PinType.ResponseIn:if (valid) ValidateRI(pin);  else InvalidateRI(pin);  break;
 					}
 				}
 			}
@@ -724,7 +724,7 @@ namespace TalroRix.UI
 			
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if (pin.Type == PinType.Output && !pin.Valid)
+				if (pin.Type == PinType.DataOut && !pin.Valid)
 				{
 					pin.Valid = true;
 					if (!validatedGroups.Contains(pin.GroupNumber))
@@ -835,7 +835,7 @@ namespace TalroRix.UI
 			ArrayList validList = new ArrayList();
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if (pin.Type == PinType.Output && !pin.Valid)
+				if (pin.Type == PinType.DataOut && !pin.Valid)
 				{
 					invalidFound = true;
 					validList.Add(pin.Name);

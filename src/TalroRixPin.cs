@@ -2,7 +2,7 @@ using System;
 
 namespace TalroRix
 {
-	///<summary>The kinds of <b>TalroRix</b> pins.  Each kind is followed by the other names under which blocks know it.</summary>
+	///<summary>The kinds of <b>TalroRix</b> pins.</summary>
 	public enum PinType
 	{
 		None,
@@ -13,57 +13,7 @@ namespace TalroRix
 		SettingsIn,
 		ActionIn,
 		ResponseIn,
-		OutputResource,
-
-		Unconfigured = None,
-		Invalid = None,
-		invalid = None,
-		Undefined = None,
-		NotSpecified = None,
-		Error = None,
-
-		Control = ControlIn,
-		InputTrigger = ControlIn,
-
-		OutputControl = ControlOut,
-		OutputSignal = ControlOut,
-		Event = ControlOut,
-
-		Input = DataIn,
-		DataInput = DataIn,
-		DataInitPin = DataIn,
-		PropertyIn = DataIn,
-		InputSignal = DataIn,
-
-		Output = DataOut,
-		DataOutput = DataOut,
-		DataOutPin = DataOut,
-		Events = DataOut,
-		OutputTrigger = DataOut,
-
-		StaticIn = SettingsIn,
-		SettingIn = SettingsIn,
-		StateIn = SettingsIn,
-		SignalIn = SettingsIn,
-		Setup = SettingsIn,
-		Parameter = SettingsIn,
-		ScalarInput = SettingsIn,
-		SynchInput = SettingsIn,
-		InputEvent = SettingsIn,
-
-		ActionInput = ActionIn,
-		ActionInputPin = ActionIn,
-		Action = ActionIn,
-		InputAction = ActionIn,
-
-		ReferenceIn = ResponseIn,
-		ReferenceInput = ResponseIn,
-		ToggleInput = ResponseIn,
-		ReadWrite = ResponseIn,
-		ResetIn = ResponseIn,
-		ResetInput = ResponseIn,
-		EventIn = ResponseIn,
-		InputResource = ResponseIn
+		OutputResource
 	}
 
 	///<summary>Names of the pins every block has.</summary>

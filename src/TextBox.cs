@@ -36,9 +36,9 @@ namespace TalroRix.UI
 			m_strHelpUrl = "Controls\\GUI\\Textbox_control.htm";
 
 			// Generate pins for access to all TalroRix components.
-			AddPin("InputText", PinType.DataInput, PinGroup.None);
+			AddPin("InputText", PinType.DataIn, PinGroup.None);
 			// Text is the only DO pin in group 1, the group that GenerateDataEvents raises.
-			AddPin("Text", PinType.DataOutput, 1);
+			AddPin("Text", PinType.DataOut, 1);
 			// Text is set to empty only after the pins exist. OnTextChanged then routes it through
 			// InputText while the block is not yet wired.
 			this.Text = "";

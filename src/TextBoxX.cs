@@ -320,7 +320,7 @@ namespace TalroRix.UI
 			RaiseValidateGroup(PinGroup.All, false);
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if ((pin.Type == PinType.DataOutput) || (pin.Type == PinType.ControlOut))
+				if ((pin.Type == PinType.DataOut) || (pin.Type == PinType.ControlOut))
 				{
 					pin.Valid = false;
 				}
@@ -335,7 +335,7 @@ namespace TalroRix.UI
 			RaiseValidateGroup(PinGroup.All, true);
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if ((pin.Type == PinType.DataOutput) || (pin.Type == PinType.ControlOut))
+				if ((pin.Type == PinType.DataOut) || (pin.Type == PinType.ControlOut))
 				{
 					pin.Valid = true;
 				}
@@ -577,19 +577,19 @@ namespace TalroRix.UI
 								DataReceivedOnCI(pin);
 								break;
 
-							case PinType.DataInput:
+							case PinType.DataIn:
 								DataReceivedOnDI(pin);
 								break;
 				
-							case PinType.SynchInput:
+							case PinType.SettingsIn:
 								DataReceivedOnSI(pin);
 								break;
 
-							case PinType.ActionInput:
+							case PinType.ActionIn:
 								DataReceivedOnAI(pin);
 								break;
 		
-							case PinType.ResetInput:
+							case PinType.ResponseIn:
 								DataReceivedOnRI(pin);
 								break;
 
@@ -604,7 +604,7 @@ namespace TalroRix.UI
 					TalroRixPin pin = GetPin(propName);
 					// GetPin returns null for an unknown name, and such a name is ignored, as in
 					// the wired path.
-					if (pin != null && pin.Type == PinType.ActionInput)
+					if (pin != null && pin.Type == PinType.ActionIn)
 					{
 						// The flag stays up only for the length of InvokeActionList, so
 						// InvokePendingActions sees this single pin as pending.
@@ -638,25 +638,25 @@ namespace TalroRix.UI
 							else
 								InvalidateCI(pin);
 							break;
-						case PinType.DataInput:
+						case PinType.DataIn:
 							if (valid)
 								ValidateDI(pin);
 							else
 								InvalidateDI(pin);
 							break;
-						case PinType.SynchInput:
+						case PinType.SettingsIn:
 							if (valid)
 								ValidateSI(pin);
 							else
 								InvalidateSI(pin);
 							break;
-						case PinType.ActionInput:
+						case PinType.ActionIn:
 							if (valid)
 								ValidateAI(pin);
 							else
 								InvalidateAI(pin);
 							break;
-						case PinType.ResetInput:
+						case PinType.ResponseIn:
 							if (valid)
 								ValidateRI(pin);
 							else
@@ -700,7 +700,7 @@ namespace TalroRix.UI
 			InvokePendingActions();
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if (pin.Type == PinType.ActionInput)
+				if (pin.Type == PinType.ActionIn)
 				{
 					// Pending flags are cleared after the subclass has acted on them, so each
 					// action fires once.
@@ -833,7 +833,7 @@ namespace TalroRix.UI
 			ArrayList groups = new ArrayList();
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-                if (pin.Type == PinType.DataOutput)
+                if (pin.Type == PinType.DataOut)
                 {
                     if (! pin.Valid)
                     {
@@ -1053,8 +1053,8 @@ namespace TalroRix.UI
 			TalroRixPin pin = GetPin(propName);
 			if (pin != null)
 				return pin.Type;
-			// Unknown names report NotSpecified rather than throwing.
-			return PinType.NotSpecified;
+			// Unknown names report PinType.None rather than throwing.
+			return PinType.None;
 		}
 		#region debug methods
 
@@ -1066,7 +1066,7 @@ namespace TalroRix.UI
 			ArrayList arrayInvalid = new ArrayList();
 			foreach (TalroRixPin pin in m_pinList.Values)
 			{
-				if ((pin.Type == PinType.DataOutput) && (! pin.Valid))
+				if ((pin.Type == PinType.DataOut) && (! pin.Valid))
 				{
 					bInvalid = true;
 					arrayInvalid.Add(pin.Name);

@@ -28,7 +28,7 @@ namespace TalroRix.UI
 
 			// This output is in group 1, the same group passed to RaiseEvent for DataReady.
 			// Raising DataReady therefore marks Value valid.
-			AddPin("Value",      PinType.Output, 1);
+			AddPin("Value",      PinType.DataOut, 1);
 		}
 
 		// Overrider for drag option

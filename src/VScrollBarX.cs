@@ -82,7 +82,7 @@ namespace TalroRix.UI
 			// this base constructor has run.
 			m_pinList = new Hashtable();
 			m_ciPin = AddPin(PinNames.ControlIn, PinType.ControlIn, PinGroup.None);
-			m_coPin = AddPin(PinNames.ControlOut, PinType.Event, PinGroup.ControlOut);
+			m_coPin = AddPin(PinNames.ControlOut, PinType.ControlOut, PinGroup.ControlOut);
 		}
 
 		/// <summary>
@@ -268,7 +268,7 @@ namespace TalroRix.UI
             // m_bBusyValidating blocks re-entrant SetPropertyValid calls.
             RaiseValidateGroup( PinGroup.All, false );
 			foreach (TalroRixPin pin in m_pinList.Values) {
-                if (pin.Type == PinType.Output || pin.Type == PinType.Event)
+                if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut)
                     pin.Valid = false;
 			}
 		}
@@ -278,7 +278,7 @@ namespace TalroRix.UI
 		protected void ValidateAllOutputPins() {
             RaiseValidateGroup( PinGroup.All, true );
 			foreach (TalroRixPin pin in m_pinList.Values) {
-                if (pin.Type == PinType.Output || pin.Type == PinType.Event)
+                if (pin.Type == PinType.DataOut || pin.Type == PinType.ControlOut)
                     pin.Valid = true;
 			}
 		}
@@ -448,7 +448,7 @@ namespace TalroRix.UI
 				    {
 					    switch (spin.Type) 
 					    {
-						    case PinType.Event: 
+						    case PinType.ControlOut: 
 							    break;
 						    case PinType.ControlIn: 
 							    DataReceivedOnCI(spin);
@@ -456,13 +456,13 @@ namespace TalroRix.UI
 						    case PinType.DataIn:	
 							    DataReceivedOnDI(spin);
 							    break;
-						    case PinType.SettingIn: 
+						    case PinType.SettingsIn: 
 							    DataReceivedOnSI(spin);
 							    break;
 						    case PinType.ActionIn:  
 							    DataReceivedOnAI(spin);
 							    break;
-						    case PinType.EventIn:   
+						    case PinType.ResponseIn:   
 							    DataReceivedOnRI(spin);
 							    break;
 					    }
@@ -491,7 +491,7 @@ namespace TalroRix.UI
 			    if (spin != null) 
 			    {
 				    switch (spin.Type) {
-					    case PinType.Event: 
+					    case PinType.ControlOut: 
 						    break;
 					    case PinType.ControlIn: 
 						    if (valid) ValidateCI(spin); else InvalidateCI(spin);
@@ -499,13 +499,13 @@ namespace TalroRix.UI
 					    case PinType.DataIn:	
 						    if (valid) ValidateDI(spin); else InvalidateDI(spin);
 						    break;
-					    case PinType.SettingIn: 
+					    case PinType.SettingsIn: 
 						    if (valid) ValidateSI(spin); else InvalidateSI(spin);
 						    break;
 					    case PinType.ActionIn:  
 						    if (valid) ValidateAI(spin); else InvalidateAI(spin);
 						    break;
-					    case PinType.EventIn:   
+					    case PinType.ResponseIn:   
 						    if (valid) ValidateRI(spin); else InvalidateRI(spin);
 						    break;
 				    }
@@ -646,7 +646,7 @@ namespace TalroRix.UI
 			ArrayList validatedGroups = new ArrayList();
 			foreach (TalroRixPin spin in m_pinList.Values) 
 			{
-				if ((spin.Type == PinType.Output) && !spin.Valid) 
+				if ((spin.Type == PinType.DataOut) && !spin.Valid) 
 				{
 					spin.Valid = true;
 					if (!validatedGroups.Contains(spin.GroupNumber)) {
@@ -864,9 +864,9 @@ namespace TalroRix.UI
 			if (spin != null) {
 				return spin.Type;
 			} 
-			// Names that are not in the pin table map to PinType.invalid, so callers can test pin
+			// Names that are not in the pin table map to PinType.None, so callers can test pin
 			// names without an exception.
-			return PinType.invalid;
+			return PinType.None;
 		}
 
 		#region Debug code
@@ -877,7 +877,7 @@ namespace TalroRix.UI
 			ArrayList pinErrorList = new ArrayList();
 			foreach (TalroRixPin pinState in m_pinList.Values) 
 			{
-				if (pinState.Type == PinType.Output && !pinState.Valid) 
+				if (pinState.Type == PinType.DataOut && !pinState.Valid) 
 				{
 					bErrors = true;
 					pinErrorList.Add(pinState.Name);
