@@ -299,20 +299,17 @@ namespace TalroRix.UI
 			TalroRixPin pin;
 
 			// Add the new TalroRix pin to the pin list.
-			if(true)
-			{
-				pin = new TalroRixPin(name, type, true, groupNumber);
+			pin = new TalroRixPin(name, type, true, groupNumber);
 
-				// Save the pin
-				try
-				{
-					m_pinList.Add(name, pin);
-					return pin;
-				}
-				catch(ArgumentException)
-				{
-					Debug.WriteLine("*** Duplicate Debug.WriteLine. Pin:" + name + ". ***");
-				}
+			// Save the pin
+			try
+			{
+				m_pinList.Add(name, pin);
+				return pin;
+			}
+			catch(ArgumentException)
+			{
+				Debug.WriteLine("*** Duplicate Debug.WriteLine. Pin:" + name + ". ***");
 			}
 			
 			return null;
@@ -882,15 +879,8 @@ namespace TalroRix.UI
 
 		private TalroRixPin GetPin(string name)
 		{
-			bool bFound = true;
-
-			if(bFound)
-			{
-				TalroRixPin foundPin = (TalroRixPin)(m_pinList[name]);
-				return foundPin;
-			}
-
-			return null;
+			TalroRixPin foundPin = (TalroRixPin)(m_pinList[name]);
+			return foundPin;
 		}
 
 		/// <summary>
@@ -898,15 +888,8 @@ namespace TalroRix.UI
 		/// </summary>
 		protected bool ActionPending(string name)
 		{
-			bool bFound = true;
-
-			if(bFound)
-			{
-				TalroRixPin foundPin = (TalroRixPin)(m_pinList[name]);
-				return foundPin.ActionPending;
-			}
-
-			return false;
+			TalroRixPin foundPin = (TalroRixPin)(m_pinList[name]);
+			return foundPin.ActionPending;
 		}
 
 		// Handling the RaiseErroOccurred event

@@ -740,33 +740,27 @@ namespace TalroRix.UI
 
 
 
-			if (true)				// check conditions for success
+			newPin = new TalroRixPin(name, type, true , groupNumber);
+
+			try
 
 			{
 
-				newPin = new TalroRixPin(name, type, true , groupNumber);
+				m_pinList.Add(name, newPin);
 
-				try
-
-				{
-
-					m_pinList.Add(name, newPin);
-
-					return newPin;
-
-				}
-
-				catch(ArgumentException)
-
-
-
-					//The pin already existed
-
-
-
-				{}
+				return newPin;
 
 			}
+
+			catch(ArgumentException)
+
+
+
+				//The pin already existed
+
+
+
+			{}
 
 
 

@@ -295,23 +295,14 @@ namespace TalroRix.UI
         {
             TalroRixPin sp;
 
-            bool bToolbox = true;
-
-            if (bToolbox)
+            sp = new TalroRixPin(name, type, true, groupNumber);
+            try
             {
-                sp = new TalroRixPin(name, type, true, groupNumber);
-                try
-                {
-                    // Hashtable.Add throws ArgumentException for a duplicate name; in that case
-                    // the pin is not added and null is returned, so callers must check the result.
-                    m_pinList.Add(name, sp);
-                }
-                catch (ArgumentException)
-                {
-                    return null;
-                }
+                // Hashtable.Add throws ArgumentException for a duplicate name; in that case
+                // the pin is not added and null is returned, so callers must check the result.
+                m_pinList.Add(name, sp);
             }
-            else
+            catch (ArgumentException)
             {
                 return null;
             }
@@ -793,34 +784,16 @@ namespace TalroRix.UI
 
         private TalroRixPin GetPin(string name)
         {
-            bool bToolbox = true;
-
-            if (bToolbox)
-            {
-                TalroRixPin sp = (TalroRixPin)m_pinList[name];
-                return sp;
-            }
-            else
-            {
-                return null;
-            }
+            TalroRixPin sp = (TalroRixPin)m_pinList[name];
+            return sp;
         }
 
         protected bool ActionPending(string name)
         {
-            bool bToolbox = true;
-
-            if (bToolbox)
-            {
-                TalroRixPin sp = (TalroRixPin)m_pinList[name];
-                // Unlike GetPin, a name that is not in the pin list throws here, because the null
-                // lookup result is dereferenced.
-                return sp.ActionPending;
-            }
-            else
-            {
-                return false;
-            }
+            TalroRixPin sp = (TalroRixPin)m_pinList[name];
+            // Unlike GetPin, a name that is not in the pin list throws here, because the null
+            // lookup result is dereferenced.
+            return sp.ActionPending;
         }
         /// <summary>
         /// The error is always raised as an event and passed to ErrorManager; it is rethrown only

@@ -343,18 +343,15 @@ namespace TalroRix.UI
 			TalroRixPin			pin;
 			
 			//	If the pin exists, we shouldn't add it return null
-			bool bAddPinMe = true;
-			if (bAddPinMe) {
-				pin = new TalroRixPin(name, type, true, groupNumber);
-				// Then add it to the Hash Tabel
-				// Add to the item list
-				try {
-					// Hashtable.Add throws on a duplicate key; the catch turns that into a null
-					// return and keeps the first pin.
-					m_pinList.Add(name, pin);
-					return pin;
-				} catch (ArgumentException) {}
-			}
+			pin = new TalroRixPin(name, type, true, groupNumber);
+			// Then add it to the Hash Tabel
+			// Add to the item list
+			try {
+				// Hashtable.Add throws on a duplicate key; the catch turns that into a null
+				// return and keeps the first pin.
+				m_pinList.Add(name, pin);
+				return pin;
+			} catch (ArgumentException) {}
 			return null;     
 		}
 //--------------------------------------------
@@ -781,13 +778,9 @@ namespace TalroRix.UI
 		/// <returns>A TalroRixPin object (or null)</returns>
 		private TalroRixPin GetPin(string name)
 		{
-			bool bGetPinMe = true;
-			if (bGetPinMe) {
-				TalroRixPin pin;
-				pin = (TalroRixPin)m_pinList[name];
-				return pin;
-			}
-			return null;
+			TalroRixPin pin;
+			pin = (TalroRixPin)m_pinList[name];
+			return pin;
 		}
 		/// <summary>
 		/// Internal utility method that checks whether an action is pending on a pin.
@@ -796,14 +789,10 @@ namespace TalroRix.UI
 		/// <returns>True or False</returns>
 		protected bool ActionPending (string name)
 		{
-			bool bActionPendingMe = true;
-			if (bActionPendingMe) {
-				TalroRixPin pin;
-				pin = (TalroRixPin)m_pinList[name];
-				// An unknown name throws here rather than returning false.
-				return pin.ActionPending;
-			}
-			return false;
+			TalroRixPin pin;
+			pin = (TalroRixPin)m_pinList[name];
+			// An unknown name throws here rather than returning false.
+			return pin.ActionPending;
 		}
 		#endregion
 		#region Error Handling

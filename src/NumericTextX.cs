@@ -231,14 +231,12 @@ namespace TalroRix.UI {
     /// throws ArgumentException on a duplicate key.
     /// </summary>
     protected TalroRixPin AddPin (string name, PinType type, int groupNumber) {
-      if(true) {
-        TalroRixPin pin = new TalroRixPin (name, type, true, groupNumber);
-        try {
-          m_pinList.Add (name, pin);
-          return pin;
-        }
-        catch(ArgumentException) {}          
+      TalroRixPin pin = new TalroRixPin (name, type, true, groupNumber);
+      try {
+        m_pinList.Add (name, pin);
+        return pin;
       }
+      catch(ArgumentException) {}          
       return null; // if not successful
     }
 
@@ -715,11 +713,8 @@ namespace TalroRix.UI {
     /// </summary>
     private TalroRixPin GetPin(string name)
     {
-      if(true) {
-        TalroRixPin pin = (TalroRixPin) m_pinList[name];
-        return pin;
-      }
-      return null;
+      TalroRixPin pin = (TalroRixPin) m_pinList[name];
+      return pin;
     }
 
     /// <summary>
@@ -727,11 +722,8 @@ namespace TalroRix.UI {
     /// </summary>
     protected bool ActionPending(string name)
     {
-      if(true) {
-        TalroRixPin pin = (TalroRixPin) m_pinList[name];
-        return pin.ActionPending;
-      }
-      return false;
+      TalroRixPin pin = (TalroRixPin) m_pinList[name];
+      return pin.ActionPending;
     }
     /// <summary>
     /// The error is always reported through the event and ErrorManager. It is rethrown only when

@@ -349,22 +349,19 @@ namespace TalroRix.UI
 		/// <returns>TalroRixPin representing new pin generated.</returns>
 		protected TalroRixPin AddPin(string name, PinType type, int groupNumber)
 		{
-			if (true)
+			// Each new pin starts out valid, so a block with no incoming data already passes
+			// AllInputPinsAreValid.
+			TalroRixPin newPin = new TalroRixPin(name, type, true, groupNumber);
+			try
 			{
-				// Each new pin starts out valid, so a block with no incoming data already passes
-				// AllInputPinsAreValid.
-				TalroRixPin newPin = new TalroRixPin(name, type, true, groupNumber);
-				try
-				{
-					// Hashtable.Add throws ArgumentException on a duplicate key. The first pin
-					// under a name is kept and the caller gets null for the second.
-					m_pinList.Add(name, newPin);
-					return newPin;
-				}
-				catch (ArgumentException)
-				{
-					// Do nothing.  This block seems to add duplicate pins in certain situations and is best if ignored.
-				}
+				// Hashtable.Add throws ArgumentException on a duplicate key. The first pin
+				// under a name is kept and the caller gets null for the second.
+				m_pinList.Add(name, newPin);
+				return newPin;
+			}
+			catch (ArgumentException)
+			{
+				// Do nothing.  This block seems to add duplicate pins in certain situations and is best if ignored.
 			}
 			
 			return null;
@@ -860,23 +857,17 @@ namespace TalroRix.UI
 		/// <returns>TalroRixPin of requested name if it exists; otherwise null is returned.</returns>
 		private TalroRixPin GetPin(string name)
 		{
-			if (true)
-			{
-				TalroRixPin pin = (TalroRixPin)m_pinList[name];
-				return pin; // If not found, this becomes null.
-			}
+			TalroRixPin pin = (TalroRixPin)m_pinList[name];
+			return pin; // If not found, this becomes null.
 		}
 
 		///<summary>Gets the state of a particular pin's ActionPending state for the pin having the name attribute.</summary>
 		/// <param name="name">The pin for which current state is requested.  This is typically an action input (<b>AI</b>) pin, but other pin types may not cause exception.</param>
 		protected bool ActionPending(string name)
 		{
-			if (true)
-			{
-				TalroRixPin pin = (TalroRixPin)m_pinList[name];
-				// An unknown name gives a null pin and throws NullReferenceException here.
-				return pin.ActionPending;
-			}
+			TalroRixPin pin = (TalroRixPin)m_pinList[name];
+			// An unknown name gives a null pin and throws NullReferenceException here.
+			return pin.ActionPending;
 		}
 
 		///<summary>Called when an exception has been raised within a control.</summary>

@@ -288,22 +288,14 @@ namespace TalroRix.UI
         // The return is a reference to the pin that gets created. It can be used as a hint for
         // which pin to populate initially.
         protected TalroRixPin AddPin(string name, PinType type, int groupNumber) {
-			bool bOK = false;
-			try {
-				bOK = true;
+			TalroRixPin pin = new TalroRixPin(name, type, true, groupNumber); 
+			try	{
+				// Hashtable.Add throws ArgumentException on a duplicate name. In that case the
+				// first pin is kept and null is returned.
+				m_pinList.Add(name, pin);
+				return pin;
 			}
-			catch (Exception) {} // TalroRix.Diagram pin error! ERR 3
-
-			if (bOK) {
-				TalroRixPin pin = new TalroRixPin(name, type, true, groupNumber); 
-				try	{
-					// Hashtable.Add throws ArgumentException on a duplicate name. In that case the
-					// first pin is kept and null is returned.
-					m_pinList.Add(name, pin);
-					return pin;
-				}
-				catch (ArgumentException) {} // TalroRix.Diagram pin error! ERR 3
-			}
+			catch (ArgumentException) {} // TalroRix.Diagram pin error! ERR 3
 			return null;
 		}
 		/// <summary>
@@ -662,16 +654,8 @@ namespace TalroRix.UI
 		}
 
 		private TalroRixPin GetPin(string name) {
-			bool bOK = false;
-			try {
-				bOK = true;
-			}
-			catch (Exception) {} // TalroRix.Diagram pin error! ERR 8
-			if (bOK) {
-				TalroRixPin retVal = (TalroRixPin) m_pinList[name];
-				return retVal;
-			}
-			return null;
+			TalroRixPin retVal = (TalroRixPin) m_pinList[name];
+			return retVal;
 		}
 
 		/// <summary>
@@ -681,16 +665,8 @@ namespace TalroRix.UI
 		/// <param name="name">The name of the pin to check.</param>
 		/// <returns>True iff data was recieved on the ActionIn pin since the last InvokeActionPending.</returns>
 		protected bool ActionPending(string name) {
-			bool bOK = false;
-			try {
-				bOK = true;
-			}
-			catch (Exception) {} // TalroRix.Diagram pin error! ERR 9
-			if (bOK) {
-				TalroRixPin retVal = (TalroRixPin) m_pinList[name];
-				return retVal.ActionPending;
-			}
-			return false;
+			TalroRixPin retVal = (TalroRixPin) m_pinList[name];
+			return retVal.ActionPending;
 		}
 
         
