@@ -136,11 +136,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_DataReady = (EventHandler) Delegate.Combine(m_DataReady, value);
+				m_DataReady += value;
 			}
 			remove 
 			{
-				m_DataReady = (EventHandler) Delegate.Remove(m_DataReady, value);
+				m_DataReady -= value;
 			}
 		}
 

@@ -937,11 +937,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_PreRunBlock = (EventHandler) Delegate.Combine(m_PreRunBlock, value);
+				m_PreRunBlock += value;
 			}
 			remove 
 			{
-				m_PreRunBlock = (EventHandler) Delegate.Remove(m_PreRunBlock, value);
+				m_PreRunBlock -= value;
 			}
 		}
 
@@ -969,11 +969,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_PostRunBlock = (EventHandler) Delegate.Combine(m_PostRunBlock, value);
+				m_PostRunBlock += value;
 			}
 			remove 
 			{
-				m_PostRunBlock = (EventHandler) Delegate.Remove(m_PostRunBlock, value);
+				m_PostRunBlock -= value;
 			}
 		}
 
@@ -1001,11 +1001,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_ControlOut = (EventHandler) Delegate.Combine(m_ControlOut, value);
+				m_ControlOut += value;
 			}
 			remove 
 			{
-				m_ControlOut = (EventHandler) Delegate.Remove(m_ControlOut, value);
+				m_ControlOut -= value;
 			}
 		}
 
@@ -1030,11 +1030,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_StatusReady = (EventHandler) Delegate.Combine(m_StatusReady, value);
+				m_StatusReady += value;
 			}
 			remove 
 			{
-				m_StatusReady = (EventHandler) Delegate.Remove(m_StatusReady, value);
+				m_StatusReady -= value;
 			}
 		}
 
@@ -1055,11 +1055,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_ValidateGroup = (ValidateGroupEventHandler) Delegate.Combine(m_ValidateGroup, value);
+				m_ValidateGroup += value;
 			}
 			remove 
 			{
-				m_ValidateGroup = (ValidateGroupEventHandler) Delegate.Remove(m_ValidateGroup, value);
+				m_ValidateGroup -= value;
 			}
 		}
 		
@@ -1099,11 +1099,11 @@ namespace TalroRix.UI
 		{
 			add 
 			{
-				m_ErrorOccurred = (ErrorOccurredEventHandler) Delegate.Combine(m_ErrorOccurred, value);
+				m_ErrorOccurred += value;
 			}
 			remove 
 			{
-				m_ErrorOccurred = (ErrorOccurredEventHandler) Delegate.Remove(m_ErrorOccurred, value);
+				m_ErrorOccurred -= value;
 			}
 		}
 

@@ -231,7 +231,7 @@ namespace TalroRix.UI
 								// Path is joined without a separator, so the registry value must end
 								// in a backslash. The result is cached in m_strHelpFile, so the
 								// registry is read only on the first request.
-								m_strHelpFile = (string) (subtype.GetValue( "Path" ).ToString() + "TalroRix.chm");
+								m_strHelpFile = subtype.GetValue( "Path" ).ToString() + "TalroRix.chm";
 							}
 
 						}
@@ -241,7 +241,7 @@ namespace TalroRix.UI
 							// and no help is shown.
 							using (subtype = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix Component Suite" ))
 							{
-								m_strHelpFile = (string) (subtype.GetValue( "Path" ).ToString() + "Components.chm");
+								m_strHelpFile = subtype.GetValue( "Path" ).ToString() + "Components.chm";
 							}
 
 						}
