@@ -892,7 +892,7 @@ namespace TalroRix.UI
 			return foundPin.ActionPending;
 		}
 
-		// Handling the RaiseErroOccurred event
+		// Handling the RaiseErrorOccurred event
 		protected void ReportError(Exception exception)
 		{
 			// Raise the event.
@@ -1051,7 +1051,7 @@ namespace TalroRix.UI
 		[Conditional("DEBUG")]
 		protected void TestOutputPinStates()
 		{
-			bool bResistsOutputReady = false;
+			bool bInvalidFound = false;
 			ArrayList pinnames = new ArrayList();
 			
 			// OutputMissing
@@ -1059,13 +1059,13 @@ namespace TalroRix.UI
 			{				
 				if(item.Type == PinType.DataOut && item.Valid == false) 
 				{
-					bResistsOutputReady = true;
+					bInvalidFound = true;
 					
 					pinnames.Add(item.Name);
 				}
 			}
 
-			if(bResistsOutputReady == true)
+			if(bInvalidFound == true)
 			{
 				foreach(string name in pinnames)
 				{
@@ -1083,33 +1083,33 @@ namespace TalroRix.UI
 			string strErrorMessage = string.Empty;
 			
 			// Are they a Property?
-			PropertyInfo strPropInfo1 = t.GetProperty(pinName, BindingFlags.Instance | 
+			PropertyInfo propInfo1 = t.GetProperty(pinName, BindingFlags.Instance | 
 																BindingFlags.Public);
-			PropertyInfo strPropInfo2 = t.GetProperty(pinName, BindingFlags.Instance | 
+			PropertyInfo propInfo2 = t.GetProperty(pinName, BindingFlags.Instance | 
 																BindingFlags.NonPublic);
-			if(strPropInfo1 != null || strPropInfo2 != null)
+			if(propInfo1 != null || propInfo2 != null)
 			{
 				bVerify = true;
 				return;
 			}
 
 			// Are they an Event
-			EventInfo strEventInfo1 = t.GetEvent(pinName, 	BindingFlags.Instance |
+			EventInfo eventInfo1 = t.GetEvent(pinName, 	BindingFlags.Instance |
 															BindingFlags.Public);			
-			EventInfo strEventInfo2 = t.GetEvent(pinName, 	BindingFlags.Instance |
+			EventInfo eventInfo2 = t.GetEvent(pinName, 	BindingFlags.Instance |
 															BindingFlags.NonPublic);			
-			if(strEventInfo1 != null || strEventInfo2 != null)
+			if(eventInfo1 != null || eventInfo2 != null)
 			{
 				bVerify = true;
 				return;
 			}
 
 			// Are they a Method
-			MethodInfo strMethodInfo1 = t.GetMethod(pinName, BindingFlags.Instance |
+			MethodInfo methodInfo1 = t.GetMethod(pinName, BindingFlags.Instance |
 															BindingFlags.Public);
-			MethodInfo strMethodInfo2 = t.GetMethod(pinName, BindingFlags.Instance |
+			MethodInfo methodInfo2 = t.GetMethod(pinName, BindingFlags.Instance |
 															BindingFlags.NonPublic);
-			if(strMethodInfo1 != null || strMethodInfo2 != null)
+			if(methodInfo1 != null || methodInfo2 != null)
 			{
 				bVerify = true;
 				return;

@@ -268,11 +268,11 @@ namespace TalroRix.UI
         {
             // Listeners are notified for all groups before the local pin flags are cleared.
             RaiseValidateGroup(PinGroup.All, false);
-            foreach (TalroRixPin sp in m_pinList.Values)
+            foreach (TalroRixPin pin in m_pinList.Values)
             {
-                if ((sp.Type == PinType.DataOut) || (sp.Type == PinType.ControlOut))
+                if ((pin.Type == PinType.DataOut) || (pin.Type == PinType.ControlOut))
                 {
-                    sp.Valid = false;
+                    pin.Valid = false;
                 }
             }
         }
@@ -282,32 +282,32 @@ namespace TalroRix.UI
             // Listeners are notified for all groups before the local flags are set, the same order
             // used by InvalidateAllOutputPins.
             RaiseValidateGroup(PinGroup.All, true);
-            foreach (TalroRixPin sp in m_pinList.Values)
+            foreach (TalroRixPin pin in m_pinList.Values)
             {
-                if ((sp.Type == PinType.DataOut) || (sp.Type == PinType.ControlOut))
+                if ((pin.Type == PinType.DataOut) || (pin.Type == PinType.ControlOut))
                 {
-                    sp.Valid = true;
+                    pin.Valid = true;
                 }
             }
         }
 
         protected TalroRixPin AddPin(string name, PinType type, int groupNumber)
         {
-            TalroRixPin sp;
+            TalroRixPin pin;
 
-            sp = new TalroRixPin(name, type, true, groupNumber);
+            pin = new TalroRixPin(name, type, true, groupNumber);
             try
             {
                 // Hashtable.Add throws ArgumentException for a duplicate name; in that case
                 // the pin is not added and null is returned, so callers must check the result.
-                m_pinList.Add(name, sp);
+                m_pinList.Add(name, pin);
             }
             catch (ArgumentException)
             {
                 return null;
             }
 
-            return sp;
+            return pin;
         }
 
         private void DataReceivedOnDI(TalroRixPin diPin)
@@ -449,9 +449,9 @@ namespace TalroRix.UI
         {
             bool bReturn = true;
 
-            foreach (TalroRixPin sp in m_pinList.Values)
+            foreach (TalroRixPin pin in m_pinList.Values)
             {
-                if (sp.IsInputPin() && !sp.Valid)
+                if (pin.IsInputPin() && !pin.Valid)
                 {
                     bReturn = false;
                     break;
@@ -469,28 +469,28 @@ namespace TalroRix.UI
             {
                 if (m_bIsWired)
                 {
-                    TalroRixPin sp = this.GetPin(propName);
-                    if (sp != null)
+                    TalroRixPin pin = this.GetPin(propName);
+                    if (pin != null)
                     {
-                        switch (sp.Type)
+                        switch (pin.Type)
                         {
                             case PinType.ControlOut:
                                 // do nothing here.
                                 break;
                             case PinType.ControlIn:
-                                DataReceivedOnCI(sp);
+                                DataReceivedOnCI(pin);
                                 break;
                             case PinType.DataIn:
-                                DataReceivedOnDI(sp);
+                                DataReceivedOnDI(pin);
                                 break;
                             case PinType.SettingsIn:
-                                DataReceivedOnSI(sp);
+                                DataReceivedOnSI(pin);
                                 break;
                             case PinType.ActionIn:
-                                DataReceivedOnAI(sp);
+                                DataReceivedOnAI(pin);
                                 break;
                             case PinType.ResponseIn:
-                                DataReceivedOnRI(sp);
+                                DataReceivedOnRI(pin);
                                 break;
                         }
                     }
@@ -498,22 +498,22 @@ namespace TalroRix.UI
                 else
                 {
 
-                    TalroRixPin sp = this.GetPin(propName);
+                    TalroRixPin pin = this.GetPin(propName);
 
                     // When the control is not wired, only action pins react to a property set.
                     // GetPin returns null for a name that is not in the pin list, and that name is
                     // ignored.
-                    if (sp != null && sp.Type == PinType.ActionIn)
+                    if (pin != null && pin.Type == PinType.ActionIn)
                     {
 
-                        sp.ActionPending = true;
+                        pin.ActionPending = true;
 
                         // The action is marked pending only around this call, so
                         // InvokePendingActions can test it with ActionPending; InvokeActionList
                         // clears it again right afterwards.
                         InvokeActionList();
 
-                        sp.ActionPending = false;
+                        pin.ActionPending = false;
                     }
                 }
             }
@@ -529,61 +529,61 @@ namespace TalroRix.UI
             // they are lost rather than queued.
             if (!m_bBusyValidating)
             {
-                TalroRixPin sp = GetPin(propName);
-                if (sp != null)
+                TalroRixPin pin = GetPin(propName);
+                if (pin != null)
                 {
-                    switch (sp.Type)
+                    switch (pin.Type)
                     {
                         case PinType.ControlOut:
                             break;
                         case PinType.ControlIn:
                             if (valid)
                             {
-                                ValidateCI(sp);
+                                ValidateCI(pin);
                             }
                             else
                             {
-                                InvalidateCI(sp);
+                                InvalidateCI(pin);
                             }
                             break;
                         case PinType.DataIn:
                             if (valid)
                             {
-                                ValidateDI(sp);
+                                ValidateDI(pin);
                             }
                             else
                             {
-                                InvalidateDI(sp);
+                                InvalidateDI(pin);
                             }
                             break;
                         case PinType.SettingsIn:
                             if (valid)
                             {
-                                ValidateSI(sp);
+                                ValidateSI(pin);
                             }
                             else
                             {
-                                InvalidateSI(sp);
+                                InvalidateSI(pin);
                             }
                             break;
                         case PinType.ActionIn:
                             if (valid)
                             {
-                                ValidateAI(sp);
+                                ValidateAI(pin);
                             }
                             else
                             {
-                                InvalidateAI(sp);
+                                InvalidateAI(pin);
                             }
                             break;
                         case PinType.ResponseIn:
                             if (valid)
                             {
-                                ValidateRI(sp);
+                                ValidateRI(pin);
                             }
                             else
                             {
-                                InvalidateRI(sp);
+                                InvalidateRI(pin);
                             }
                             break;
                     }
@@ -628,11 +628,11 @@ namespace TalroRix.UI
         {
             InvokePendingActions();
 
-            foreach(TalroRixPin sp in m_pinList.Values)
+            foreach(TalroRixPin pin in m_pinList.Values)
             {
-                if (sp.Type == PinType.ActionIn)
+                if (pin.Type == PinType.ActionIn)
                 {
-                    sp.ActionPending = false;
+                    pin.ActionPending = false;
                 }
             }
         }
@@ -715,8 +715,8 @@ namespace TalroRix.UI
         private bool getPropertyValid(string propName)
         {
             // An unknown pin name counts as invalid.
-            TalroRixPin sp = (TalroRixPin)(m_pinList[propName]);
-            return ((sp != null) && (sp.Valid));
+            TalroRixPin pin = (TalroRixPin)(m_pinList[propName]);
+            return ((pin != null) && (pin.Valid));
         }
 
         protected void YieldBlock()
@@ -737,11 +737,11 @@ namespace TalroRix.UI
         /// </summary>
         protected void RaiseEvent(EventHandler outputEvent, int groupNumber)
         {
-            foreach (TalroRixPin sp in m_pinList.Values)
+            foreach (TalroRixPin pin in m_pinList.Values)
             {
-                if (sp.GroupNumber == groupNumber)
+                if (pin.GroupNumber == groupNumber)
                 {
-                    sp.Valid = true;
+                    pin.Valid = true;
                 }
             }
 
@@ -756,18 +756,18 @@ namespace TalroRix.UI
         {
             ArrayList groupNumbers = new ArrayList();
 
-            foreach (TalroRixPin sp in m_pinList.Values)
+            foreach (TalroRixPin pin in m_pinList.Values)
             {
                 // Only DataOut pins still invalid after GenerateDataEvents are set here, and each
                 // group is announced once, however many of its pins were changed.
-                if (sp.Type == PinType.DataOut)
+                if (pin.Type == PinType.DataOut)
                 {
-                    if (!sp.Valid)
+                    if (!pin.Valid)
                     {
-                        sp.Valid = true;
-                        if (!groupNumbers.Contains(sp.GroupNumber))
+                        pin.Valid = true;
+                        if (!groupNumbers.Contains(pin.GroupNumber))
                         {
-                            groupNumbers.Add(sp.GroupNumber);
+                            groupNumbers.Add(pin.GroupNumber);
                         }
                     }
                 }
@@ -784,16 +784,16 @@ namespace TalroRix.UI
 
         private TalroRixPin GetPin(string name)
         {
-            TalroRixPin sp = (TalroRixPin)m_pinList[name];
-            return sp;
+            TalroRixPin pin = (TalroRixPin)m_pinList[name];
+            return pin;
         }
 
         protected bool ActionPending(string name)
         {
-            TalroRixPin sp = (TalroRixPin)m_pinList[name];
+            TalroRixPin pin = (TalroRixPin)m_pinList[name];
             // Unlike GetPin, a name that is not in the pin list throws here, because the null
             // lookup result is dereferenced.
-            return sp.ActionPending;
+            return pin.ActionPending;
         }
         /// <summary>
         /// The error is always raised as an event and passed to ErrorManager; it is rethrown only
@@ -993,10 +993,10 @@ namespace TalroRix.UI
 
         PinType ITalroRix.GetPinType(string propName)
         {
-            TalroRixPin sp = GetPin(propName);
-            if (sp != null)
+            TalroRixPin pin = GetPin(propName);
+            if (pin != null)
             {
-                return sp.Type;
+                return pin.Type;
             }
             else
             {
@@ -1015,12 +1015,12 @@ namespace TalroRix.UI
 
             ArrayList sl = new ArrayList();
 
-            foreach(TalroRixPin sp in m_pinList.Values)
+            foreach(TalroRixPin pin in m_pinList.Values)
             {
-                if ((sp.Type == PinType.DataOut) && !sp.Valid)
+                if ((pin.Type == PinType.DataOut) && !pin.Valid)
                 {
                     bTestFail = true;
-                    sl.Add(sp.Name);
+                    sl.Add(pin.Name);
                 }
             }
 

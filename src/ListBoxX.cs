@@ -663,7 +663,7 @@ namespace TalroRix.UI
 												// This allows a programmer to re-implement the validity handling of the pins
 						if (!m_bCancelBlock) {
 							RunBlock();
-							RaisePostRunBlock();	// Setting CancelBlock = true will prevent the UpdateBlockOuts() from being called.
+							RaisePostRunBlock();	// Setting CancelBlock = true will prevent the UpdateBlockOutputs() from being called.
 													// This is useful if you have asyunchronous updates of the output pins.
 							if (!m_bCancelBlock) {
 								UpdateBlockOutputs();
@@ -686,7 +686,7 @@ namespace TalroRix.UI
 		}
 
 		/// <summary>
-		/// Calls the GenderateDataEvents() method to raise the output data events
+		/// Calls the GenerateDataEvents() method to raise the output data events
 		/// and then also calls RaiseControlOut().
 		/// </summary>
 		protected virtual void UpdateBlockOutputs()

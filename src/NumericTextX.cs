@@ -842,19 +842,19 @@ namespace TalroRix.UI {
     protected void TestOutputPinStates()
     {
       bool bErrorsFound = false;
-      System.Collections.ArrayList invalidPoints = new System.Collections.ArrayList();
+      System.Collections.ArrayList invalidPins = new System.Collections.ArrayList();
 
       foreach (TalroRixPin pin in m_pinList.Values)
       {
         if (pin.Type == PinType.DataOut && pin.Valid == false)
         {
           bErrorsFound = true;
-          invalidPoints.Add(pin.Name);
+          invalidPins.Add(pin.Name);
         }
       }
       if (bErrorsFound)
       {
-        foreach (string name in invalidPoints)
+        foreach (string name in invalidPins)
         {
         }
       }

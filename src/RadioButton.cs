@@ -267,11 +267,11 @@ namespace TalroRix.UI
 						}
 						catch
 						{
-							Microsoft.Win32.RegistryKey c42;
+							Microsoft.Win32.RegistryKey compsKey;
 							// if .Net location fails, try Advanced componenets
-							using (c42 = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							using (compsKey = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
 							{
-								m_strHelpFile  = c42.GetValue("Path").ToString() + "Components.chm";
+								m_strHelpFile  = compsKey.GetValue("Path").ToString() + "Components.chm";
 							}
 						}
 					}

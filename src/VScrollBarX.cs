@@ -219,19 +219,19 @@ namespace TalroRix.UI
 						// try to guess the help file path
 						RegistryKey   key        = Registry.LocalMachine;
 						
-						RegistryKey   subtype    = null;
+						RegistryKey   subKey    = null;
 
 						try
 						{
 							// The product's install path comes from this key. If the key is
 							// missing, the cast or the ToString call throws, and the suite key
 							// below is tried instead.
-							using (subtype = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net" ))
+							using (subKey = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net" ))
 							{
 								// Path is joined without a separator, so the registry value must end
 								// in a backslash. The result is cached in m_strHelpFile, so the
 								// registry is read only on the first request.
-								m_strHelpFile = subtype.GetValue( "Path" ).ToString() + "TalroRix.chm";
+								m_strHelpFile = subKey.GetValue( "Path" ).ToString() + "TalroRix.chm";
 							}
 
 						}
@@ -239,9 +239,9 @@ namespace TalroRix.UI
 						{
 							// If this fallback also fails, the exception reaches the outer catch
 							// and no help is shown.
-							using (subtype = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix Component Suite" ))
+							using (subKey = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix Component Suite" ))
 							{
-								m_strHelpFile = subtype.GetValue( "Path" ).ToString() + "Components.chm";
+								m_strHelpFile = subKey.GetValue( "Path" ).ToString() + "Components.chm";
 							}
 
 						}
@@ -435,27 +435,27 @@ namespace TalroRix.UI
             {
 			    if (m_bIsWired) 
 			    {
-				    TalroRixPin spin = GetPin(propName);
-				    if (spin != null) 
+				    TalroRixPin pin = GetPin(propName);
+				    if (pin != null) 
 				    {
-					    switch (spin.Type) 
+					    switch (pin.Type) 
 					    {
 						    case PinType.ControlOut: 
 							    break;
 						    case PinType.ControlIn: 
-							    DataReceivedOnCI(spin);
+							    DataReceivedOnCI(pin);
 							    break;
 						    case PinType.DataIn:	
-							    DataReceivedOnDI(spin);
+							    DataReceivedOnDI(pin);
 							    break;
 						    case PinType.SettingsIn: 
-							    DataReceivedOnSI(spin);
+							    DataReceivedOnSI(pin);
 							    break;
 						    case PinType.ActionIn:  
-							    DataReceivedOnAI(spin);
+							    DataReceivedOnAI(pin);
 							    break;
 						    case PinType.ResponseIn:   
-							    DataReceivedOnRI(spin);
+							    DataReceivedOnRI(pin);
 							    break;
 					    }
 				    }
@@ -464,11 +464,11 @@ namespace TalroRix.UI
 			    {
 				    // On an unwired control an ActionIn set acts at once. The action runs with its
 				    // flag raised, and the flag is cleared afterwards.
-				    TalroRixPin spin = GetPin(propName);
-				    if (spin != null && spin.Type == PinType.ActionIn) {
-					    spin.ActionPending = true;
+				    TalroRixPin pin = GetPin(propName);
+				    if (pin != null && pin.Type == PinType.ActionIn) {
+					    pin.ActionPending = true;
 					    InvokeActionList();
-					    spin.ActionPending = false;
+					    pin.ActionPending = false;
 				    }
 			    }
             }
@@ -479,26 +479,26 @@ namespace TalroRix.UI
             // prevents feedback loops between RaiseValidateGroup and the handlers it calls.
             if (!m_bBusyValidating)
             {
-			    TalroRixPin spin = GetPin(propName);
-			    if (spin != null) 
+			    TalroRixPin pin = GetPin(propName);
+			    if (pin != null) 
 			    {
-				    switch (spin.Type) {
+				    switch (pin.Type) {
 					    case PinType.ControlOut: 
 						    break;
 					    case PinType.ControlIn: 
-						    if (valid) ValidateCI(spin); else InvalidateCI(spin);
+						    if (valid) ValidateCI(pin); else InvalidateCI(pin);
 						    break;
 					    case PinType.DataIn:	
-						    if (valid) ValidateDI(spin); else InvalidateDI(spin);
+						    if (valid) ValidateDI(pin); else InvalidateDI(pin);
 						    break;
 					    case PinType.SettingsIn: 
-						    if (valid) ValidateSI(spin); else InvalidateSI(spin);
+						    if (valid) ValidateSI(pin); else InvalidateSI(pin);
 						    break;
 					    case PinType.ActionIn:  
-						    if (valid) ValidateAI(spin); else InvalidateAI(spin);
+						    if (valid) ValidateAI(pin); else InvalidateAI(pin);
 						    break;
 					    case PinType.ResponseIn:   
-						    if (valid) ValidateRI(spin); else InvalidateRI(spin);
+						    if (valid) ValidateRI(pin); else InvalidateRI(pin);
 						    break;
 				    }
 			    }
@@ -533,10 +533,10 @@ namespace TalroRix.UI
 		protected void InvokeActionList() 
 		{
 			InvokePendingActions();
-			foreach (TalroRixPin spin in m_pinList.Values)  
+			foreach (TalroRixPin pin in m_pinList.Values)  
 			{
-				if (spin.Type == PinType.ActionIn)
-					spin.ActionPending = false;
+				if (pin.Type == PinType.ActionIn)
+					pin.ActionPending = false;
 			}
 		}
 		// Called when all inputs have data. Trigger the block.
@@ -591,9 +591,9 @@ namespace TalroRix.UI
 		}
 
 		private bool getPropertyValid(string propName) {
-			TalroRixPin spin = (TalroRixPin) m_pinList[propName];
+			TalroRixPin pin = (TalroRixPin) m_pinList[propName];
 			// An unknown pin name reads as invalid.
-			return (spin != null && spin.Valid);
+			return (pin != null && pin.Valid);
 		}
 
 		/// <summary>
@@ -615,11 +615,11 @@ namespace TalroRix.UI
 		/// <param name="groupNumber">Event type.</param>
 		protected void RaiseEvent(EventHandler outputEvent, int groupNumber) 
 		{
-			foreach (TalroRixPin spin in m_pinList.Values) 
+			foreach (TalroRixPin pin in m_pinList.Values) 
 			{
 				// Pins in the group are marked valid before handlers run, so handlers reading them
 				// see valid state.
-				if (spin.GroupNumber == groupNumber) { spin.Valid = true; }
+				if (pin.GroupNumber == groupNumber) { pin.Valid = true; }
 			}
 			if (outputEvent != null) 
 			{
@@ -636,13 +636,13 @@ namespace TalroRix.UI
 			// Each group is announced once however many of its pins changed. Invalid outputs in
 			// groups 1, 1 and 2 produce two ValidateGroup events.
 			ArrayList validatedGroups = new ArrayList();
-			foreach (TalroRixPin spin in m_pinList.Values) 
+			foreach (TalroRixPin pin in m_pinList.Values) 
 			{
-				if ((spin.Type == PinType.DataOut) && !spin.Valid) 
+				if ((pin.Type == PinType.DataOut) && !pin.Valid) 
 				{
-					spin.Valid = true;
-					if (!validatedGroups.Contains(spin.GroupNumber)) {
-						validatedGroups.Add(spin.GroupNumber);
+					pin.Valid = true;
+					if (!validatedGroups.Contains(pin.GroupNumber)) {
+						validatedGroups.Add(pin.GroupNumber);
 					}
 				}
 			}
@@ -836,9 +836,9 @@ namespace TalroRix.UI
 		bool ITalroRix.ShowPropertyPages()  { return ShowPropertyPages(); }
 
 		PinType ITalroRix.GetPinType(string propName) {
-			TalroRixPin spin = GetPin(propName);
-			if (spin != null) {
-				return spin.Type;
+			TalroRixPin pin = GetPin(propName);
+			if (pin != null) {
+				return pin.Type;
 			} 
 			// Names that are not in the pin table map to PinType.None, so callers can test pin
 			// names without an exception.
