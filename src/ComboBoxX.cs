@@ -609,7 +609,7 @@ namespace TalroRix.UI
 						{
 							Microsoft.Win32.RegistryKey key;
 							key = Microsoft.Win32.Registry.LocalMachine;
-							using (Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							using (Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
 							{
 								m_strHelpFile = objKey.GetValue("Path").ToString() + "TalroRix.chm";
 							}
@@ -618,7 +618,7 @@ namespace TalroRix.UI
 						{
 							Microsoft.Win32.RegistryKey key;
 							key = Microsoft.Win32.Registry.LocalMachine;
-							using (Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							using (Microsoft.Win32.RegistryKey objKey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix Component Suite"))
 							{
 								m_strHelpFile = objKey.GetValue("Path").ToString() + "Components.chm";
 							}

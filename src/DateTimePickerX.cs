@@ -225,14 +225,14 @@ namespace TalroRix.UI
 
                         try
                         {
-                            using (filePath = localMachine.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
+                            using (filePath = localMachine.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
                             {
                                 m_strHelpFile = filePath.GetValue("Path").ToString() + "TalroRix.chm";
                             }
                         }
                         catch
                         {
-                            using (filePath = localMachine.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite"))
+                            using (filePath = localMachine.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix Component Suite"))
                             {
                                 m_strHelpFile = filePath.GetValue("Path").ToString() + "Components.chm";
                             }

@@ -266,11 +266,11 @@ namespace TalroRix.UI
 						try	{
 							// If this key is absent, OpenSubKey returns null and the dereference
 							// throws, which selects the fallback below.
-							using (RegistryKey help = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net")) {
+							using (RegistryKey help = rk.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix for Visual Studio.Net")) {
 								m_strHelpFile = help.GetValue("Path").ToString()+"TalroRix.chm";
 							}
 						} catch {
-							using (RegistryKey help = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite")) {
+							using (RegistryKey help = rk.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix Component Suite")) {
 								m_strHelpFile = help.GetValue("Path").ToString()+"Components.chm";
 							}
 						}

@@ -156,7 +156,7 @@ namespace TalroRix.UI {
                   RegistryKey sk2;
                   try
                   {
-                      using (sk1 = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
+                      using (sk1 = rk.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix for Visual Studio.Net"))
                       {
                           // If the first key is missing, sk1 is null and this throws, so the catch
                           // falls back to the second key. If both keys fail, the outer catch ignores
@@ -166,7 +166,7 @@ namespace TalroRix.UI {
                   }
                   catch
                   {
-                      using (sk2 = rk.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite"))
+                      using (sk2 = rk.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix Component Suite"))
                       {
                           m_strHelpFile = sk2.GetValue("Path").ToString() + "Components.chm";
                       }

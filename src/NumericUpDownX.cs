@@ -144,12 +144,12 @@ namespace TalroRix.UI {
 
                         try {
                             // try the .Net version key first
-                            using (RegistryKey dotNetRegistryKey = key.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix for Visual Studio.Net")) {
+                            using (RegistryKey dotNetRegistryKey = key.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix for Visual Studio.Net")) {
                                 m_strHelpFile = dotNetRegistryKey.GetValue("Path").ToString() + "TalroRix.chm";
                             }
                         } catch {
                             // try the component suite version
-                            using (RegistryKey csRegistryKey = key.OpenSubKey(@"SoftWARE\TalroRix Technology\TalroRix Component Suite")) {
+                            using (RegistryKey csRegistryKey = key.OpenSubKey(@"SOFTWARE\TalroRix Technology\TalroRix Component Suite")) {
                                 m_strHelpFile = csRegistryKey.GetValue("Path").ToString() + "Components.chm";
                             }
                         }

@@ -260,7 +260,7 @@ namespace TalroRix.UI
 						try
 						{
 							// first try .Net location
-							using (softwPath = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							using (softwPath = hklm.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
 							{
 								m_strHelpFile  = softwPath.GetValue("Path").ToString() +"TalroRix.chm";
 							}
@@ -269,7 +269,7 @@ namespace TalroRix.UI
 						{
 							Microsoft.Win32.RegistryKey compsKey;
 							// if .Net location fails, try Advanced componenets
-							using (compsKey = hklm.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							using (compsKey = hklm.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix Component Suite"))
 							{
 								m_strHelpFile  = compsKey.GetValue("Path").ToString() + "Components.chm";
 							}

@@ -228,14 +228,14 @@ namespace TalroRix.UI
 						RegistryKey swireKey, compsKey;
 						try
 						{
-							using (swireKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							using (swireKey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
 							{
 								m_strHelpFile = swireKey.GetValue("Path").ToString() + "TalroRix.chm";
 							}
 						}
 						catch
 						{
-							using (compsKey = key.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							using (compsKey = key.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix Component Suite"))
 							{
 								m_strHelpFile = compsKey.GetValue("Path").ToString() + "Components.chm";
 							}

@@ -279,14 +279,14 @@ namespace TalroRix.UI
 						RegistryKey localMachine = Registry.LocalMachine;
 						try
 						{
-							using (RegistryKey talrorixKey  = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
+							using (RegistryKey talrorixKey  = localMachine.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net"))
 							{
 								m_strHelpFile = talrorixKey.GetValue("Path").ToString() + "TalroRix.chm";
 							}
 						}
 						catch
 						{
-							using (RegistryKey talrorixKey  = localMachine.OpenSubKey("SoftWARE\\TalroRix Technology\\TalroRix Component Suite"))
+							using (RegistryKey talrorixKey  = localMachine.OpenSubKey("SOFTWARE\\TalroRix Technology\\TalroRix Component Suite"))
 							{
 								m_strHelpFile = talrorixKey.GetValue("Path").ToString() + "Components.chm";
 							}

@@ -226,7 +226,7 @@ namespace TalroRix.UI
 							// The product's install path comes from this key. If the key is
 							// missing, the cast or the ToString call throws, and the suite key
 							// below is tried instead.
-							using (subKey = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net" ))
+							using (subKey = key.OpenSubKey( "SOFTWARE\\TalroRix Technology\\TalroRix for Visual Studio.Net" ))
 							{
 								// Path is joined without a separator, so the registry value must end
 								// in a backslash. The result is cached in m_strHelpFile, so the
@@ -239,7 +239,7 @@ namespace TalroRix.UI
 						{
 							// If this fallback also fails, the exception reaches the outer catch
 							// and no help is shown.
-							using (subKey = key.OpenSubKey( "SoftWARE\\TalroRix Technology\\TalroRix Component Suite" ))
+							using (subKey = key.OpenSubKey( "SOFTWARE\\TalroRix Technology\\TalroRix Component Suite" ))
 							{
 								m_strHelpFile = subKey.GetValue( "Path" ).ToString() + "Components.chm";
 							}
