@@ -460,7 +460,7 @@ namespace TalroRix.UI
         {
             if (m_bTabOnEnter == true)
             {
-                if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Return)
+                if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Return)
                 {
                     // Moves focus forward to the next tab stop, including nested controls and
                     // wrapping around. Parent must not be null.
